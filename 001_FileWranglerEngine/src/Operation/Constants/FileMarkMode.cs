@@ -1,0 +1,14 @@
+namespace FileWrangler.Engine.Operation.Constants
+{
+  //========================================================
+  public enum FileMarkMode
+  //========================================================
+  {
+    /// <summary>
+    /// How files get marked.
+    /// </summary>
+    Manual,
+    Selected,
+    Changed,
+  }
+}

@@ -1,0 +1,14 @@
+namespace FileWrangler.Engine.Operation.Constants
+{
+  //--------------------------------------------------------
+  public enum FileSystemFilter
+  //--------------------------------------------------------
+  {
+    /// <summary>
+    /// Whether a scan collects files or folders.
+    /// </summary>
+    Files,
+    Directories
+  }
+
+}

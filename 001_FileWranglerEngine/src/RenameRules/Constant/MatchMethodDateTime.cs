@@ -1,0 +1,14 @@
+namespace FileWrangler.Engine.RenameRules.Constant
+{
+  //========================================================
+  public enum MatchMethodDateTime
+  //========================================================
+  {
+    /// <summary>
+    /// How date and time text is matched.
+    /// </summary>
+    Unix,
+    Auto,
+    Manual
+  }
+}

@@ -1,0 +1,13 @@
+namespace FileWrangler.Engine.RenameRules.Constant
+{
+  //========================================================
+  public enum NumberTypes
+  //========================================================
+  {
+    /// <summary>
+    /// The numeral system for numbers.
+    /// </summary>
+    Arabic,
+    RomanNumeral
+  }
+}

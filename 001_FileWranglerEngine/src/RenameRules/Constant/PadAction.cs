@@ -1,0 +1,13 @@
+namespace FileWrangler.Engine.RenameRules.Constant
+{
+  //--------------------------------------------------------
+  public enum PadAction
+  //--------------------------------------------------------
+  {
+    /// <summary>
+    /// The side on which padding is added.
+    /// </summary>
+    Front,
+    End
+  }
+}

@@ -1,0 +1,14 @@
+namespace FileWrangler.Engine.RenameRules.Constant
+{
+  //--------------------------------------------------------
+  public enum RemoveCentre
+  //--------------------------------------------------------
+  {
+    /// <summary>
+    /// What happens to the middle part.
+    /// </summary>
+    Remove,
+    Collapse,
+    Leave
+  }
+}

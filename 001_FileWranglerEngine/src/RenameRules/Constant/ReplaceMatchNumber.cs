@@ -1,0 +1,14 @@
+namespace FileWrangler.Engine.RenameRules.Constant
+{
+  //--------------------------------------------------------
+  public enum ReplaceMatchNumber
+  //--------------------------------------------------------
+  {
+    /// <summary>
+    /// Which matched part is replaced.
+    /// </summary>
+    Number,
+    Offset,
+    All
+  }
+}

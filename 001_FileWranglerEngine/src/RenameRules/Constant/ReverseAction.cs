@@ -1,0 +1,14 @@
+namespace FileWrangler.Engine.RenameRules.Constant
+{
+  //--------------------------------------------------------
+  public enum ReverseAction
+  //--------------------------------------------------------
+  {
+    /// <summary>
+    /// Which part of the name is reversed.
+    /// </summary>
+    All,
+    Front,
+    End
+  }
+}

@@ -1,0 +1,15 @@
+namespace FileWrangler.Engine.RenameRules.Constant
+{
+  //--------------------------------------------------------
+  public enum SearchOptions
+  //--------------------------------------------------------
+  {
+    /// <summary>
+    /// How search text is interpreted.
+    /// </summary>
+    Normal,
+    Wildcard,
+    RegularExpression
+  }
+
+}

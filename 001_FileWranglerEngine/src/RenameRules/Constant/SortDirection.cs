@@ -1,0 +1,13 @@
+namespace FileWrangler.Engine.RenameRules.Constant
+{
+  //--------------------------------------------------------
+  public enum SortDirection
+  //--------------------------------------------------------
+  {
+    /// <summary>
+    /// Sort order.
+    /// </summary>
+    Ascending,
+    Descending
+  }
+}
