@@ -35,6 +35,8 @@ namespace FileWrangler.Command
         /// </summary>
         private static void Main(string[] args)
         {
+            // Progress and results are Trace lines; the console shows them.
+            Trace.Listeners.Add(new ConsoleTraceListener());
             CommandLineParsed cla = new CommandLineParsed(args);
             IAppEnvironmentService envService;
             string dir = string.Empty;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FileWrangler.Engine.Actions.Async;
-using FileWrangler.Engine.Modules;
 using FileWrangler.Engine.Operation.Bits;
 using FileWrangler.Engine.Operation.Constants;
 using FileWrangler.Engine.Operation.Events;
@@ -775,13 +774,15 @@ namespace FileWrangler.Engine.Operation
 
     private void RuleSet_RuleChange(object sender, RenamingRuleChangeEventArgs args)
     {
-      // Only evaluation, order and property changes trigger reapplication; other actions are
-      // ignored.
+      // Only evaluation (rules added, removed or a batch), order and property changes trigger
+      // reapplication; other actions are ignored.
       switch (args.Action)
       {
-        case RenamingRuleChangeAction.EvaluationChanged:
-        case RenamingRuleChangeAction.OrderChange:
-        case RenamingRuleChangeAction.PropertyChange:
+        case RenamingRuleChangeAction.Added:
+        case RenamingRuleChangeAction.Removed:
+        case RenamingRuleChangeAction.BatchComplete:
+        case RenamingRuleChangeAction.Moved:
+        case RenamingRuleChangeAction.Changed:
           {
             ApplyRulesStart();
             break;

@@ -1,10 +1,7 @@
 using FileWrangler.Engine.RenameRules.Processors;
 using FileWrangler.Engine.RenameRulesContext;
 
-using WelmeLio.ApplicationCore.Settings.WinForm;
-using WelmeLio.Core.ManagedShell;
 using WelmeLio.Core.Text.Serialisation.JSON;
-using WelmeLio.Windows.API.Enums;
 
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ using WelmeLio.Core.Architecture.Logging;
 using WelmeLio.Core.Architecture.Logging.Extentions;
 using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.WEB.Common.MIMETypes;
-using WelmeLio.Windows.API.LongPath.Base;
 
 namespace FileWrangler.Engine.Actions.Async
 {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using FileWrangler.Engine.Operation.Exception;
 using FileWrangler.Engine.RenameRules;
 
 namespace FileWrangler.Engine.Operation.Model

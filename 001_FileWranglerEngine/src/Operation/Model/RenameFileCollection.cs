@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FileWrangler.Engine.Operation.Exception;
 
 namespace FileWrangler.Engine.Operation.Model
 {

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using FileWrangler.Engine.RenameRules.Constant;
-using FileWrangler.Engine.RenameRules.Rules.Lookup;
-using FileWrangler.Engine.RenameRules.Rules.Transform;
 using FileWrangler.Engine.Operation.Sorting;
 
 namespace FileWrangler.Engine.RenameRules.Exchange
@@ -23,28 +21,28 @@ namespace FileWrangler.Engine.RenameRules.Exchange
         /// </summary>
         private static readonly Dictionary<string, string> _valueMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            { "File_Name", nameof(NameComponent.FileName) },
-            { "Roman_Numeral", nameof(RomanNumeral) },
-            { "Regular_Expression", nameof(RegexSearchMode.RegularExpression) },
-            { "Capital_Letters", nameof(RegionalCapitalization.CapitalLetters) },
-            { "Lower_Letters", nameof(RegionalCapitalization.LowerLetters) },
-            { "Specific_Characters", nameof(RegionalCapitalization.SpecificCharacters) },
-            { "System_Time", nameof(TimeSourceType.SystemTime) },
-            { "File_Created", nameof(TimeSourceType.FileCreated) },
-            { "File_Modified", nameof(TimeSourceType.FileModified) },
-            { "File_Last_Accessed", nameof(TimeSourceType.FileLastAccessed) },
-            { "Short_date", nameof(PredefinedFormat.ShortDate) },
-            { "Long_date", nameof(PredefinedFormat.LongDate) },
-            { "Short_time", nameof(PredefinedFormat.ShortTime) },
-            { "Long_time", nameof(PredefinedFormat.LongTime) },
-            { "General_short_time", nameof(PredefinedFormat.GeneralShortTime) },
-            { "General_long_time", nameof(PredefinedFormat.GeneralLongTime) },
-            { "Full_short_time", nameof(PredefinedFormat.FullShortTime) },
-            { "Full_long_time", nameof(PredefinedFormat.FullLongTime) },
-            { "Month_day", nameof(PredefinedFormat.MonthDay) },
-            { "Year_month", nameof(PredefinedFormat.YearMonth) },
-            { "Keep_Match", nameof(CaptureGroupMatchOptions.KeepMatch) },
-            { "Front", nameof(OffsetAnchor.RemoveFromFront) }
+            { "File_Name", nameof(FileNamePart.FileName) },
+            { "Roman_Numeral", nameof(NumberFormat.RomanNumeral) },
+            { "Regular_Expression", nameof(SearchOptions.RegularExpression) },
+            { "Capital_Letters", nameof(CharacterClass.CapitalLetters) },
+            { "Lower_Letters", nameof(CharacterClass.LowerLetters) },
+            { "Specific_Characters", nameof(CharacterClass.SpecificCharacters) },
+            { "System_Time", nameof(DateSource.SystemTime) },
+            { "File_Created", nameof(DateSource.FileCreated) },
+            { "File_Modified", nameof(DateSource.FileModified) },
+            { "File_Last_Accessed", nameof(DateSource.FileLastAccessed) },
+            { "Short_date", nameof(FormatDateTime.ShortDate) },
+            { "Long_date", nameof(FormatDateTime.LongDate) },
+            { "Short_time", nameof(FormatDateTime.ShortTime) },
+            { "Long_time", nameof(FormatDateTime.LongTime) },
+            { "General_short_time", nameof(FormatDateTime.GeneralShortTime) },
+            { "General_long_time", nameof(FormatDateTime.GeneralLongTime) },
+            { "Full_short_time", nameof(FormatDateTime.FullShortTime) },
+            { "Full_long_time", nameof(FormatDateTime.FullLongTime) },
+            { "Month_day", nameof(FormatDateTime.MonthDay) },
+            { "Year_month", nameof(FormatDateTime.YearMonth) },
+            { "Keep_Match", nameof(ReplaceOperationNumber.KeepMatch) },
+            { "Front", nameof(TextAnchorRemove.RemoveFromFront) }
         };
 
         /// <summary>

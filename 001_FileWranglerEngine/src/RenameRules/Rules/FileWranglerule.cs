@@ -1,5 +1,4 @@
 using FileWrangler.Engine.RenameRules.Constant;
-using FileWrangler.Engine.RenameRules.Exception;
 using FileWrangler.Engine.RenameRules.Helper;
 using FileWrangler.Engine.RenameRules.Rules.Interface;
 using FileWrangler.Engine.RenameRules.Processors;

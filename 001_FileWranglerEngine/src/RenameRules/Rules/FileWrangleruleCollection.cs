@@ -1,4 +1,3 @@
-using FileWrangler.Engine.RenameRules.Exception;
 using FileWrangler.Engine.RenameRules.Helper;
 using FileWrangler.Engine.RenameRules.Rules.Interface;
 using WelmeLio.Core.Collections.Constant;

@@ -1,6 +1,5 @@
 using WelmeLio.Core.Text.Extensions;
 using FileWrangler.Engine.RenameRules.Rules.Operation;
-using FileWrangler.Engine.RenameRules.Rules.Operation.Tag;
 using FileWrangler.Engine.RenameRulesContext.Interface;
 
 namespace FileWrangler.Engine.RenameRules.Processors.Operation

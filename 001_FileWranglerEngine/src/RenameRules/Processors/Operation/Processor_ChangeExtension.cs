@@ -1,6 +1,5 @@
 using FileWrangler.Engine.RenameRules.Constant;
 using FileWrangler.Engine.RenameRules.Rules.Operation;
-using FileWrangler.Engine.RenameRules.Rules.Operation.Tag;
 using FileWrangler.Engine.RenameRulesContext.Interface;
 
 namespace FileWrangler.Engine.RenameRules.Processors.Operation

@@ -5,9 +5,7 @@ using FileWrangler.Engine.RenameRules.Constant;
 using FileWrangler.Engine.RenameRules.Processors.Shared;
 using FileWrangler.Engine.RenameRules.Rules.Operation;
 using FileWrangler.Engine.RenameRules.Rules.Operation.Shared;
-using FileWrangler.Engine.RenameRules.Rules.Operation.Tag;
 using FileWrangler.Engine.RenameRulesContext.Interface;
-using WelmeLio.Core.Common.Extensions;
 
 namespace FileWrangler.Engine.RenameRules.Processors.Operation
 {

@@ -76,7 +76,7 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
                 sbTemp.Append(@"\b");
             // Unix mode matches any digit run; whether it is a real timestamp is decided later by
             // parsing, so the regex can match more than gets replaced.
-            if (_matchFormat == MatchMethodDateTime.UnixDateTime)
+            if (_matchFormat == MatchMethodDateTime.Unix)
             {
                 sbTemp.Append("(");
                 sbTemp.Append(@"\d+");
@@ -229,7 +229,7 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
                 string strMatch;
                 bool fParsed;
 
-                if (_matchFormat == MatchMethodDateTime.UnixDateTime)
+                if (_matchFormat == MatchMethodDateTime.Unix)
                 {
                     strMatch = maDate.Value;
                     fParsed = false;

@@ -98,8 +98,8 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
 
             switch (_ataAdd.TextAction)
             {
-                case AddTextAction.Action.Append:
-                case AddTextAction.Action.Prepend:
+                case AddTextAction.Action.AddEnd:
+                case AddTextAction.Action.AddFront:
                     // Padding text is added only on sides where the number does not sit at the
                     // name's start or end.
                     if (!_ataAdd.IsAtStart(strSource, sbBuilder.Length))

@@ -108,8 +108,8 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
 			//	Pad the the start and end with a user defined character / number of characters
 			switch (_ataAdd.TextAction)
 			{
-				case AddTextAction.Action.Before:
-				case AddTextAction.Action.After:	if (!_ataAdd.IsAtStart(strSource, _sbBuffer.Length)) _sbBuffer.Insert(0, _strTextPadding);
+				case AddTextAction.Action.AddFront:
+				case AddTextAction.Action.AddEnd:	if (!_ataAdd.IsAtStart(strSource, _sbBuffer.Length)) _sbBuffer.Insert(0, _strTextPadding);
 													if (!_ataAdd.IsAtEnd(strSource, _sbBuffer.Length)) _sbBuffer.Append(_strTextPadding);
 													break;
 			}

@@ -4,8 +4,6 @@ using FileWrangler.Engine.RenameRules.Constant;
 using FileWrangler.Engine.RenameRules.Processors.Operation;
 using FileWrangler.Engine.RenameRules.Rules.Operation;
 using FileWrangler.Engine.RenameRules.Rules.Operation.Shared;
-using FileWrangler.Engine.RenameRules.Rules.Operation.Tag;
-using WelmeLio.Core.Common.Extensions;
 
 namespace FileWrangler.Engine.RenameRules.Processors.Shared
 {

@@ -1,5 +1,4 @@
 using WelmeLio.Core.Collections.Constant;
-using WelmeLio.Core.Collections.Generic.Experimental;
 
 namespace FileWrangler.Engine.RenameRules.Rules.Interface
 {

@@ -1,6 +1,4 @@
 using WelmeLio.Core.Collections.Constant;
-using WelmeLio.Core.Event;
-using WelmeLio.Core.Event.Constant;
 
 namespace FileWrangler.Engine.RenameRules.Rules.Interface
 {

@@ -2,7 +2,6 @@ using FileWrangler.Engine.RenameRules.Constant;
 using FileWrangler.Engine.RenameRules.Processors;
 using FileWrangler.Engine.RenameRules.Processors.Operation;
 using FileWrangler.Engine.RenameRules.Rules.Operation.Shared;
-using WelmeLio.Core.Mathematics.Utility;
 using System;
 using System.Xml.Serialization;
 

@@ -37,10 +37,10 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation
         private string _strMatchRegion = CultureInfo.CurrentCulture.Name;
         private CultureInfo _ciMatchRegion = CultureInfo.CurrentCulture;
         private int _intMatchOffset = 0;
-        private OffsetPosition _opMatchOffsetAnchor = OffsetPosition.Start;
+        private OffsetPosition _opMatchOffsetAnchor = OffsetPosition.Front;
         #endregion
         #region ActionSettings
-        private ReplaceOperationDateTime _roAction = ReplaceOperationDateTime.InsertSourceDateTime;
+        private ReplaceOperationDateTime _roAction = ReplaceOperationDateTime.KeepMatch;
         private DateTime _dtActionDateTime = DateTime.Now;
         private bool _bActionIncludeTime = false;
         private TimeSpan _tsActionTimeSpan = TimeSpan.Zero;

@@ -26,13 +26,13 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation
         private string _strParseRegion = CultureInfo.CurrentCulture.Name;
         private CultureInfo _ciParseRegion = CultureInfo.CurrentCulture;
         private int _intOffset = 0;
-        private OffsetPosition _opOffsetAnchor = OffsetPosition.Start;
+        private OffsetPosition _opOffsetAnchor = OffsetPosition.Front;
         #endregion
         #region ActionSettings
         /// <summary>
-        /// By default each match is replaced with the file count.
+        /// By default each match keeps its value and is only written in the replace format.
         /// </summary>
-        private ReplaceOperationNumber _roAction = ReplaceOperationNumber.InsertFileCount;
+        private ReplaceOperationNumber _roAction = ReplaceOperationNumber.KeepMatch;
         private string _strNumberReplace = string.Empty;
         private NumberFormat _formatReplace;
         /// <summary>

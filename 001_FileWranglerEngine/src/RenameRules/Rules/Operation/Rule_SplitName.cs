@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using FileWrangler.Engine.RenameRules.Constant;
 using FileWrangler.Engine.RenameRules.Processors;
 using FileWrangler.Engine.RenameRules.Processors.Operation;
-using WelmeLio.Core.Text.Serialisation.Schema;
 
 namespace FileWrangler.Engine.RenameRules.Rules.Operation
 {

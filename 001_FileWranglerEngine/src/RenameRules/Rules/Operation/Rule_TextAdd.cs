@@ -3,7 +3,6 @@ using FileWrangler.Engine.RenameRules.Constant;
 using FileWrangler.Engine.RenameRules.Processors;
 using FileWrangler.Engine.RenameRules.Processors.Operation;
 using FileWrangler.Engine.RenameRules.Rules.Operation.Shared;
-using WelmeLio.Core.Text.Serialisation.Schema;
 
 namespace FileWrangler.Engine.RenameRules.Rules.Operation
 {

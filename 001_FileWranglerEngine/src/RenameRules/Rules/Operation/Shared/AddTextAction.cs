@@ -144,14 +144,14 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation.Shared
         /// </summary>
         protected void NotifyChange(string propertyName, object oldValue)
         {
-            RenamingRuleBase rootElement = _ruleElement.GetRootElement();
+            IRenamingRuleRoot rootElement = _ruleElement.GetRootElement();
             if (rootElement != null)
                 rootElement.OnValueChanging(this, propertyName, oldValue);
         }
 
         protected void NotifyChanged(string propertyName, object newValue)
         {
-            RenamingRuleBase rootElement = _ruleElement.GetRootElement();
+            IRenamingRuleRoot rootElement = _ruleElement.GetRootElement();
             if (rootElement != null)
                 rootElement.OnValueChanged(this, propertyName);
         }
