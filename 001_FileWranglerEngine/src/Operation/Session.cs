@@ -80,7 +80,7 @@ namespace FileWrangler.Engine.Operation
 
     /// <summary>
     /// With no background processor, the Start and Release methods return without doing anything,
-    /// and the Direct methods will throw.
+    /// and the Direct methods run on the calling thread.
     /// </summary>
     public Session(bool bLongFileName) : this(null, bLongFileName)
     { }
@@ -428,8 +428,8 @@ namespace FileWrangler.Engine.Operation
     { }
 
     /// <summary>
-    /// Runs the refresh synchronously and needs a background processor; unlike PhysicalRefreshStart
-    /// it ignores holds.
+    /// Runs the refresh synchronously, with or without a background processor; unlike
+    /// PhysicalRefreshStart it ignores holds.
     /// </summary>
     public void PhysicalRefreshDirect()
     {
@@ -442,7 +442,7 @@ namespace FileWrangler.Engine.Operation
         Filter = _physicalFiles.EntityFilter
       };
 
-      _dispProcessor.Run<RefreshPhysicalFilesAction, RefreshPhysicalFilesParams, RefreshPhysicalFilesResult>(parms);
+      (_dispProcessor ?? new Background()).Run<RefreshPhysicalFilesAction, RefreshPhysicalFilesParams, RefreshPhysicalFilesResult>(parms);
     }
 
     public void LocalRefreshStart()
@@ -533,7 +533,7 @@ namespace FileWrangler.Engine.Operation
         RenameSession = this
       };
 
-      _dispProcessor.Run<UpdateRuleNamesAction, UpdateRuleNamesParams, UpdateRuleNamesResult>(parms);
+      (_dispProcessor ?? new Background()).Run<UpdateRuleNamesAction, UpdateRuleNamesParams, UpdateRuleNamesResult>(parms);
     }
 
     /// <summary>

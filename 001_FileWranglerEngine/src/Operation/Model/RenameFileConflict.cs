@@ -80,11 +80,9 @@ namespace FileWrangler.Engine.Operation.Model
 
             if (_dictConflict.TryGetValue(strFileName, out lstFiles))
             {
-                lstFiles.Remove(renameFile);
-
-                // Dropping from two files to one ends that conflict; a group that was larger stays
-                // counted.
-                if (lstFiles.Count == 1)
+                // Dropping from two files to one ends that conflict; a group that was larger, or
+                // that did not hold the file, stays counted.
+                if (lstFiles.Remove(renameFile) && lstFiles.Count == 1)
                 {
                     _intTotalConflicts--;
                     _dtLastTotalChange = DateTime.Now;
@@ -152,8 +150,10 @@ namespace FileWrangler.Engine.Operation.Model
             {
                 fileCount = lstFiles.Count;
 
+                // A physical file registered without a rename file (null) stays where it is, so it
+                // always counts as marked.
                 markedCount = lstFiles
-                                .Count((RenameFile file) => file != null && file.Marked);
+                                .Count((RenameFile file) => file == null || file.Marked);
 
                 // Reports a conflict only for two or more files, but both counts are set whenever
                 // the name is known.
