@@ -54,7 +54,7 @@ namespace FileWrangler.Engine.Operation.Extensions
 
           if (!dicReplaceBulk.TryGetValue(tKey, out rtrbPrimary))
           {
-            rtrbPrimary = new Rule_TextReplaceBulk();
+            rtrbPrimary = new Rule_TextReplaceBulk { MatchCase = tKey.Item1, WholeWord = tKey.Item2, SearchType = tKey.Item3 };
             // The new bulk rule is inserted at the single rule's position. x++ then moves x back
             // onto the single rule, so that RemoveAt removes the right entry.
             session.RuleSet.Rules.Insert(x, rtrbPrimary);

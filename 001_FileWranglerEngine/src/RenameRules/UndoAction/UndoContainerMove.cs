@@ -5,8 +5,8 @@ using FileWrangler.Engine.RenameRules.Rules.Interface;
 namespace FileWrangler.Engine.RenameRules.UndoAction
 {
     /// <summary>
-    /// Stores a start index and an offset; after each move they are swapped to point back, so Undo
-    /// and Redo share the same logic.
+    /// Stores a start index and an offset that point back over the last move; after each move they
+    /// are turned round, so Undo and Redo share the same logic.
     /// </summary>
     public class UndoContainerMove : IActionUndo
     {
@@ -17,15 +17,15 @@ namespace FileWrangler.Engine.RenameRules.UndoAction
         public UndoContainerMove(IRenamingRuleContainer vwTarget, int intIndexFrom, int intIndexTo)
         {
             _ruleContainer = vwTarget;
-            _intIndexFrom = intIndexFrom;
-            // Example: a move from 2 to 5 stores offset 3; after running, the start becomes 5 and
-            // the offset -3.
-            _intOffset = intIndexTo - intIndexFrom;
+            // The move has already run: a move from 2 to 5 stores start 5 and offset -3; after the
+            // undo, the start becomes 2 and the offset 3.
+            _intIndexFrom = intIndexTo;
+            _intOffset = intIndexFrom - intIndexTo;
         }
 
         public void Undo()
         {
-            int intRedoIndex = _intIndexFrom;
+            int intRedoIndex = _intIndexFrom + _intOffset;
             _ruleContainer.MoveItem(_intIndexFrom, _intOffset);
             _intOffset = _intIndexFrom - intRedoIndex;
             _intIndexFrom = intRedoIndex;
@@ -33,7 +33,7 @@ namespace FileWrangler.Engine.RenameRules.UndoAction
 
         public void Redo()
         {
-            int intRedoIndex = _intIndexFrom;
+            int intRedoIndex = _intIndexFrom + _intOffset;
             _ruleContainer.MoveItem(_intIndexFrom, _intOffset);
             _intOffset = _intIndexFrom - intRedoIndex;
             _intIndexFrom = intRedoIndex;

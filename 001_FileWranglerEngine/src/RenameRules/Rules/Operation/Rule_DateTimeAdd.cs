@@ -144,6 +144,7 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation
         public AddTextAction Position
         {
             get { return _ataAdd; }
+            set { _ataAdd.CopyFrom(value); }
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation
         private string _strTextPadding = " - ";
         /// <summary>
         /// Readonly and owned by this rule; the rule passes itself to the action, which is exposed
-        /// through Position with no setter.
+        /// through Position, whose setter copies into it.
         /// </summary>
         private readonly AddTextAction _ataAdd;
         #endregion
@@ -165,12 +165,13 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation
         }
 
         /// <summary>
-        /// Get-only, so XmlSerializer saves and restores the action's contents into the existing
-        /// instance rather than replacing it.
+        /// The setter copies the action's contents into the existing instance rather than replacing
+        /// it, so XmlSerializer saves and restores them.
         /// </summary>
         public AddTextAction Position
         {
             get { return _ataAdd; }
+            set { _ataAdd.CopyFrom(value); }
         }
         #endregion
         #region AbstractRule Members

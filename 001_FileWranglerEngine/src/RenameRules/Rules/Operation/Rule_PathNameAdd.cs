@@ -72,7 +72,7 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation
             set => this.SetAndNotifyChanging(ref _strTextPadding, value, nameof(TextPadding), NotifyChanging, NotifyChanged);
         }
 
-        public AddTextAction Position => _ataAdd;
+        public AddTextAction Position { get => _ataAdd; set => _ataAdd.CopyFrom(value); }
 
         /// <summary>
         /// There are no checks beyond the base rule, so any offset, length or padding is accepted

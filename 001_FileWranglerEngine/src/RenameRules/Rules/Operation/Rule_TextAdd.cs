@@ -39,7 +39,7 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation
             set => this.SetAndNotifyChanging(ref _strText, value, nameof(Text), NotifyChanging, NotifyChanged);
         }
 
-        public AddTextAction Position => _ataAdd;
+        public AddTextAction Position { get => _ataAdd; set => _ataAdd.CopyFrom(value); }
 
         /// <summary>
         /// Empty text is allowed only for Replace, where it removes the target span. For any other

@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using FileWrangler.Engine.RenameRules.Constant;
+using FileWrangler.Engine.RenameRules.Helper;
 using FileWrangler.Engine.RenameRules.Processors;
 using FileWrangler.Engine.RenameRules.Processors.Operation;
 using FileWrangler.Engine.RenameRules.Rules.Operation.Shared;
@@ -73,10 +74,11 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation
 			get => _intMinLength;
 			set
 			{
-                // The minimum is kept at 1 or more and never above the current maximum. Setting 50
-                // while the max is 20 stores 20.
+                // The minimum is kept at 1 or more and, once the rule is in a rule set that is not
+                // loading, never above the current maximum. Setting 50 while the max is 20 stores 20.
                 value = Math.Max(1, value);
-                value = Math.Min(_intMaxLength, value);
+                if (!this.IsLoading(true))
+                    value = Math.Min(_intMaxLength, value);
                 this.SetAndNotifyChanging(ref _intMinLength, value, nameof(MinLength), NotifyChanging, NotifyChanged);
 			}
 		}
@@ -86,10 +88,11 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation
             get => _intMaxLength;
 			set
 			{
-                // The maximum is capped at 100 and never below the current minimum. So to raise
-                // both bounds, set the max first, then the min.
+                // The maximum is capped at 100 and, outside loading, never below the current minimum.
+                // So to raise both bounds, set the max first, then the min.
                 value = Math.Min(100, value);
-                value = Math.Max(_intMinLength, value);
+                if (!this.IsLoading(true))
+                    value = Math.Max(_intMinLength, value);
                 this.SetAndNotifyChanging(ref _intMaxLength, value, nameof(MaxLength), NotifyChanging, NotifyChanged);
 			}
 		}
@@ -148,7 +151,7 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation
             set => this.SetAndNotifyChanging(ref _strTextPadding, value, nameof(TextPadding), NotifyChanging, NotifyChanged);
         }
 
-        public AddTextAction Position => _ataAdd;
+        public AddTextAction Position { get => _ataAdd; set => _ataAdd.CopyFrom(value); }
 
         /// <summary>
         /// At least one class must be both enabled and given a positive weight. Otherwise there is

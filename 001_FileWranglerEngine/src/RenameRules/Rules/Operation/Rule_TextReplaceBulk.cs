@@ -90,9 +90,9 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation
 
         public override bool CanExecute()
         {
-            // Only entries with both a non-empty key and a non-empty value count, so a list of
-            // blank rows leaves the rule unable to run.
-            int nItemCount = _lookupItemCollection.Count(col => !String.IsNullOrEmpty(col.Key) && !String.IsNullOrEmpty(col.Value));
+            // Only entries with a non-empty key count (an empty value removes the match), so a list
+            // of blank rows leaves the rule unable to run.
+            int nItemCount = _lookupItemCollection.Count(col => !String.IsNullOrEmpty(col.Key));
 
             return base.CanExecute() && nItemCount > 0;
         }

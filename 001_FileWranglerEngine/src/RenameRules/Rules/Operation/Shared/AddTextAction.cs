@@ -25,10 +25,17 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation.Shared
         private Action _actTextAction;
         private int _nOffset;
 
+        /// <summary>
+        /// A detached action, made by the XmlSerializer to read a rule's Position.
+        /// </summary>
+        private AddTextAction()
+        {
+        }
+
         internal AddTextAction(IRenamingRuleElement ruleElement)
         {
-            // The owning element receives refresh and change notifications; it is expected to be
-            // non-null.
+            // The owning element receives refresh and change notifications; it is null only in a
+            // detached action.
             _ruleElement = ruleElement;
         }
 
@@ -50,7 +57,7 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation.Shared
                 if (this.SetAndNotifyChanging(ref _actTextAction, value, "TextAction", NotifyChange, NotifyChanged))
                 {
                     RaisePropertyChanged("CanUseOffset");
-                    _ruleElement.RefreshExecutable();
+                    _ruleElement?.RefreshExecutable();
                 }
             }
         }
@@ -64,6 +71,15 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation.Shared
                 value = Math.Max(0, value);
                 this.SetAndNotifyChanging(ref _nOffset, value, "Offset", NotifyChange, NotifyChanged);
             }
+        }
+
+        /// <summary>
+        /// Takes the placement and offset of another action (the rules' Position setters).
+        /// </summary>
+        internal void CopyFrom(AddTextAction ataSource)
+        {
+            TextAction = ataSource.TextAction;
+            Offset = ataSource.Offset;
         }
 
         public bool CanUseOffset
