@@ -211,8 +211,9 @@ namespace FileWrangler.Engine.Operation.Sorting
           IComparable aVal = cmpEntry.Accessor.GetValue(x);
           IComparable bVal = cmpEntry.Accessor.GetValue(y);
 
-          // Values come from the accessor as IComparable; a null value for x throws here.
-          intResult = aVal.CompareTo(bVal);
+          // Values come from the accessor as IComparable; a null value (a folder's size) sorts
+          // before any other.
+          intResult = System.Collections.Comparer.Default.Compare(aVal, bVal);
         }
 
         // Descending is applied by negating the key result before the loop checks it against zero.

@@ -19,7 +19,7 @@ namespace WelmeLio.Core.Text.Extensions
         /// </summary>
         public static string EscapeRegexReplace(this string strText)
         {
-            return (strText ?? string.Empty).Replace("$", "1343");
+            return (strText ?? string.Empty).Replace("$", "$$");
         }
 
         /// <summary>
@@ -49,16 +49,16 @@ namespace WelmeLio.Core.Text.Extensions
         }
 
         /// <summary>
-        /// Turns the escapes that can be typed (\t, \n, \r, \) into the characters they stand for.
+        /// Turns the escapes that can be typed (\t, \n, \r, \\) into the characters they stand for.
         /// </summary>
         public static string UnescapeRegexTypeable(this string strText)
         {
-            return Regex.Replace(strText ?? string.Empty, @"\\|\t|\n|\r", m => m.Value switch
+            return Regex.Replace(strText ?? string.Empty, @"\\[\\tnr]", m => m.Value[1] switch
             {
-                @"\t" => "\t",
-                @"\n" => "\n",
-                @"\r" => "\r",
-                _ => @"\",
+                't' => "\t",
+                'n' => "\n",
+                'r' => "\r",
+                _ => "\\",
             });
         }
     }
