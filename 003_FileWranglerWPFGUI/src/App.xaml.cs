@@ -83,14 +83,19 @@ namespace FileWrangler.WPFGUI
             var pWindow = viewManager.FindView<WindowMainModel>(m => true);
             // The predicate accepts any main window model, so a later launch brings the first open
             // main window forward instead of creating a second one.
+            // A folder, a .ruleset or a .bfrlnk shortcut given on the command line opens in a window
+            // showing its folder, else in the new main window (a later launch: in a new window).
+            var windowManager = ApplicationInstance.Current.Services.Locate<FileWrangler.WPFGUI.Contract.IFileWranglerWindowManagerService>();
             if (pWindow != null)
             {
                 viewManager.ShowViewExisting(pWindow);
+                windowManager.ProcessFileList(astrArguments, null);
                 return;
             }
 
             // Start Service/Application Window as the MVVM View
             pWindow = viewManager.ShowView<WindowMainModel>(null);
+            windowManager.ProcessFileList(astrArguments, pWindow);
         }
 
         public override void CloseApplication(Exception expError, bool slaveExit)

@@ -1,6 +1,5 @@
 using System;
 
-using FileWrangler.WPFGUI.Utility;
 
 using WelmeLio.Core.Architecture;
 using WelmeLio.Core.Architecture.Interface;

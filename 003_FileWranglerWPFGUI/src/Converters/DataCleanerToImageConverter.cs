@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 
-using FileWrangler.Engine.Store.Document.Tabular;
-using FileWrangler.Engine.Store.Document.Interface;
 using System.Windows.Markup;
 
 namespace FileWrangler.WPFGUI.Converters

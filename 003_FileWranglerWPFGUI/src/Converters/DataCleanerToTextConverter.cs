@@ -2,8 +2,6 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 
-using FileWrangler.Engine.Store.Document.Tabular;
-using FileWrangler.Engine.Store.Document.Interface;
 
 namespace FileWrangler.WPFGUI.Converters
 {

@@ -14,10 +14,6 @@ using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using FileWrangler.Engine.RenameRules;
 using FileWrangler.WPFGUI.WindowView.Main;
 using FileWrangler.WPFGUI.WindowView.TableEditor;
-using FileWrangler.WPFGUI.WindowView.Associations;
-using FileWrangler.Engine.Store.Document.Interface;
-using FileWrangler.Engine.Store.Document.Tabular;
-using FileWrangler.WPFGUI.WindowView.FolderBrowser;
 
 namespace FileWrangler.WPFGUI.Macro
 {

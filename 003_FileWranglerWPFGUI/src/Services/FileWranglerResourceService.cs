@@ -1,4 +1,3 @@
-using FileWrangler.Engine.RenameRules.Support;
 using FileWrangler.WPFGUI.Contract;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.Architecture;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using FileWrangler.Engine.Common;
 using FileWrangler.Engine.Operation;
 using FileWrangler.Engine.Operation.Constants;
 using WelmeLio.Core.Architecture.Logging;

@@ -7,7 +7,6 @@ using FileWrangler.Engine.Operation;
 using FileWrangler.Engine.Operation.Constants;
 using WelmeLio.Core.Architecture.Supporting;
 using WelmeLio.Core.Architecture.Supporting.Process;
-using FileWrangler.WPFGUI.Common;
 
 namespace FileWrangler.WPFGUI.StartMethod
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 
 using FileWrangler.Engine.RenameRules;
 using FileWrangler.Engine.RenameRules.Constant;
-using FileWrangler.Engine.RenameRules.Extention;
 using FileWrangler.Engine.RenameRules.Rules;
 using FileWrangler.WPFGUI.WindowView.TableEditor.Model;
 

@@ -2,7 +2,6 @@ using FileWrangler.Engine.RenameRules;
 using FileWrangler.Engine.RenameRules.Constant;
 using FileWrangler.Engine.RenameRules.Rules;
 using FileWrangler.WPFGUI.Messages;
-using FileWrangler.WPFGUI.RenameRulesEditor.Constant;
 
 using WelmeLio.Core.MVVM.EntityRelationship;
 using FileWrangler.WPFGUI.WindowView.TableEditor.Model;

@@ -76,13 +76,13 @@ namespace FileWrangler.WPFGUI.RenameRulesEditor.Operation
 
         #region Public Properties
 
-        public bool EnableMatchDate => Rule.Match == ReplaceMatchDateTime.MatchDate;
+        public bool EnableMatchDate => Rule.Match == ReplaceMatchDateTime.DateTime;
 
-        public bool EnableMatchOffset => Rule.Match == ReplaceMatchDateTime.MatchOffset;
+        public bool EnableMatchOffset => Rule.Match == ReplaceMatchDateTime.Offset;
 
-        public bool EnableMatchExpression => Rule.MatchFormat == MatchMethodDateTime.MatchExpression;
+        public bool EnableMatchExpression => Rule.MatchFormat == MatchMethodDateTime.Manual;
 
-        public bool EnableReplaceDate => Rule.Action == ReplaceOperationDateTime.ReplaceDate;
+        public bool EnableReplaceDate => Rule.Action == ReplaceOperationDateTime.Replace;
 
         public bool EnableCustomFormat => Rule.OutputFormat == FormatDateTime.Custom;
 
@@ -92,9 +92,9 @@ namespace FileWrangler.WPFGUI.RenameRulesEditor.Operation
         public string ReplaceDateLabel => this.EnableReplaceDate ? "with:" : null;
 
         /// <summary>
-        /// Both time actions use the time value input.
+        /// Both time span actions (add and subtract) use the time value input.
         /// </summary>
-        public bool EnableReplaceTime => Rule.Action == ReplaceOperationDateTime.ReplaceTime || Rule.Action == ReplaceOperationDateTime.ReplaceTimeOnly;
+        public bool EnableReplaceTime => Rule.Action == ReplaceOperationDateTime.Add || Rule.Action == ReplaceOperationDateTime.Subtract;
 
         public string ReplaceTimeLabel => this.EnableReplaceTime ? "value:" : null;
 

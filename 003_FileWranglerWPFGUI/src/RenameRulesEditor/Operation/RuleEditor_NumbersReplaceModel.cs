@@ -59,9 +59,9 @@ namespace FileWrangler.WPFGUI.RenameRulesEditor.Operation
         /// <summary>check if replace option.</summary>
         public bool EnableReplaceNumber
         {
-            // Every action except Remove takes a replacement value, so the input is disabled only
-            // for Remove.
-            get { return Rule.Action != ReplaceOperationNumber.Remove; }
+            // Every action except KeepMatch takes a replacement value, so the input is disabled only
+            // for KeepMatch.
+            get { return Rule.Action != ReplaceOperationNumber.KeepMatch; }
         }
 
         /// <summary>get label for replace action.</summary>
@@ -69,16 +69,16 @@ namespace FileWrangler.WPFGUI.RenameRulesEditor.Operation
         {
             get
             {
-                // Remove and any unlisted action give a null label, which matches the input being
+                // KeepMatch and any unlisted action give a null label, which matches the input being
                 // disabled or unknown.
                 switch (Rule.Action)
                 {
-                    case ReplaceOperationNumber.Remove: return null;
-                    case ReplaceOperationNumber.Set: return "value:";
-                    case ReplaceOperationNumber.Sum: return "value:";
+                    case ReplaceOperationNumber.KeepMatch: return null;
+                    case ReplaceOperationNumber.Subtract: return "value:";
+                    case ReplaceOperationNumber.Add: return "value:";
                     case ReplaceOperationNumber.Multiply: return "by:";
-                    case ReplaceOperationNumber.Devide: return "by:";
-                    case ReplaceOperationNumber.With: return "with:";
+                    case ReplaceOperationNumber.Divide: return "by:";
+                    case ReplaceOperationNumber.Replace: return "with:";
                     default: return null;
                 }
             }

@@ -5,7 +5,6 @@ using System.Windows;
 using FileWrangler.WPFGUI.RenameRulesEditor.Interface;
 using FileWrangler.Engine.RenameRules.Rules;
 
-using FileWrangler.Engine.Extensions;
 
 
 using FileWrangler.Engine.RenameRules;

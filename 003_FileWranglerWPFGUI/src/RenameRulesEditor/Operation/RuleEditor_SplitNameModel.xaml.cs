@@ -6,7 +6,6 @@ using FileWrangler.Engine.RenameRules.Rules.Operation;
 
 using FileWrangler.Engine.RenameRules.Constant;
 
-using FileWrangler.Engine.Extensions;
 using WelmeLio.Core.Text.Common;
 
 
@@ -45,7 +44,7 @@ namespace FileWrangler.WPFGUI.RenameRulesEditor.Operation
                     case SplitAction.Copy:
                         return "Copy";
 
-                    case SplitAction.At:
+                    case SplitAction.Delete:
                         return "At";
                 }
 
@@ -54,7 +53,7 @@ namespace FileWrangler.WPFGUI.RenameRulesEditor.Operation
         }
 
         /// <summary>
-        /// Word joining the two positions; At needs no second position, so it gives an empty
+        /// Word joining the two positions; Delete needs no second position, so it gives an empty
         /// string.
         /// </summary>
         public String Position2Name
@@ -72,7 +71,7 @@ namespace FileWrangler.WPFGUI.RenameRulesEditor.Operation
                     case SplitAction.Copy:
                         return "to";
 
-                    case SplitAction.At:
+                    case SplitAction.Delete:
                         return String.Empty;
                 }
 
@@ -81,9 +80,9 @@ namespace FileWrangler.WPFGUI.RenameRulesEditor.Operation
         }
 
         /// <summary>
-        /// Only At hides the second position, which matches Position2Name being empty for At.
+        /// Only Delete hides the second position, which matches Position2Name being empty for Delete.
         /// </summary>
-        public Boolean ShowPosition2 => Rule.Action != SplitAction.At;
+        public Boolean ShowPosition2 => Rule.Action != SplitAction.Delete;
 
         /// <summary>
         /// The three derived properties depend only on Rule.Action, so a change to any other rule

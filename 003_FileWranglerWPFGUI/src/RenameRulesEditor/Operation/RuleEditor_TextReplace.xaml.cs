@@ -8,7 +8,6 @@ using FileWrangler.Engine.RenameRules.Rules;
 
 using WelmeLio.Core.WPFGUI.Extensions.Interface;
 
-using FileWrangler.Engine.Extensions;
 
 
 using FileWrangler.Engine.RenameRules;

@@ -981,7 +981,7 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 					string strExeName = new CommandLineExport(_sessionCurrent)
 					{
 						FileName = messageSave.FileName,
-						ExeDirectory = ((AppEnvironmentService)this.InteractiveService).ExeDirectory,
+						ExeDirectory = AppEnvironment.ExeDirectory,
 						RenamingDirectory = _locationDirectoryValid,
 
 						Rollback = target == "ROLLBACK"
@@ -1969,13 +1969,13 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 		{
 			get
 			{
-				return _sessionCurrent.FileMarkMode ==  FileMarkMode.None;
+				return _sessionCurrent.FileMarkMode ==  FileMarkMode.Manual;
 			}
 			set
 			{
 				if(value != MarkMode_Manual)
 				{
-					_sessionCurrent.FileMarkMode = FileMarkMode.None;
+					_sessionCurrent.FileMarkMode = FileMarkMode.Manual;
 					RaisePropertyChanged(nameof(MarkMode_Manual));
 					RaisePropertyChanged(nameof(MarkMode_Changed));
 					RaisePropertyChanged(nameof(MarkMode_Selected));
@@ -2816,12 +2816,12 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 						break;
 					}
 
-				case RenamingRuleChangeAction.Ordering:
+				case RenamingRuleChangeAction.Moved:
 					{
 						break;
 					}
 
-				case RenamingRuleChangeAction.Replaced:
+				case RenamingRuleChangeAction.Changed:
 					{
 						break;
 					}
@@ -3714,6 +3714,7 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 				homeFolder = AppFacilities.GetLastLocation("Application/LastFolderOpened", Environment.SpecialFolder.Personal);
 			}
 
+			LocationFilter = ViewSettings.GetValue("State/LocationFilter", string.Empty);
 			LocationType = ViewSettings.GetValue("State/LocationType", default(FileSystemFilter));
 			LocationIncludeSubDirectories = ViewSettings.GetValue("State/LocationIncludeSubDirs", false);
 			LocationDepth = ViewSettings.GetValue("State/LocationDepth", 1);
@@ -3721,8 +3722,8 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 			AutoSizeAfterRename = ViewSettings.GetValue("State/AutoSizeAfterRename", true);
 			AutoSizeAfterRefresh = ViewSettings.GetValue("State/AutoSizeAfterRefresh", true);
 
-			// The directory is set after type, depth and subfolder options, so the refresh it may
-			// trigger already uses the restored values.
+			// The directory is set after filter, type, depth and subfolder options, so the refresh it
+			// may trigger already uses the restored values.
 			LocationDirectory = homeFolder;
 
 			int quickPanelHeight = ViewSettings.GetValue("Appearance/QuickPanelHeight", 300);

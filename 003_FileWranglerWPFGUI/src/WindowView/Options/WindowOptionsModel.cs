@@ -9,7 +9,6 @@ using WelmeLio.Core.WPFGUI.Localisation.Tooltip;
 using WelmeLio.Core.WPFGUI.Rendering.IconCollection.Interface;
 using WelmeLio.Core.WPFGUI.Rendering.IconCollection.Support;
 
-using FileWrangler.Engine.Common;
 using FileWrangler.WPFGUI.WindowView.Options.Interface;
 using FileWrangler.WPFGUI.WindowView.Options.Params;
 using FileWrangler.WPFGUI.WindowView.Options.Pages;

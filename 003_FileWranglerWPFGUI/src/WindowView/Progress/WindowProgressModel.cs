@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using FileWrangler.Engine.Operation;
 using FileWrangler.Engine.Operation.Events;
-using FileWrangler.Engine.Operation.Interface;
 using FileWrangler.Engine.Operation.Model;
 using FileWrangler.WPFGUI.WindowView.Progress.Model;
 using WelmeLio.ApplicationCore.WPF.Interfaces;

@@ -2,7 +2,6 @@ using FileWrangler.WPFGUI.Messages;
 using FileWrangler.Engine.RenameRules.Rules;
 using FileWrangler.Engine.RenameRules.Rules.Operation;
 using FileWrangler.WPFGUI.RenameRulesEditor.Interface;
-using FileWrangler.WPFGUI.Resources;
 
 using WelmeLio.Core.MVVM.Command;
 

@@ -1,15 +1,16 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using FileWrangler.WPFGUI.RenameRulesEditor.Interface;
 
 namespace FileWrangler.WPFGUI.WindowView.Main.Interface
 {
    public interface IEditSubPanel : IDisposable
    {
       /// <summary>
-      /// Parent is typed as IPanelEdit, so a sub-panel can reach its owning panel.
+      /// Parent is typed as IEditorPanel, so a sub-panel can reach its owning panel.
       /// </summary>
-      IPanelEdit Parent { get; }
+      IEditorPanel Parent { get; }
       string Title { get; }
 
       bool CanExecute();

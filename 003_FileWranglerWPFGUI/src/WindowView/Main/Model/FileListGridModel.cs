@@ -570,7 +570,7 @@ namespace FileWrangler.WPFGUI.WindowView.Main.Model
 		public override void HandleCommand(ITextGridView view, CommandAction commandAction, WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation.Cell address, object commandParameter, ref bool handled)
 		{
 			// The context-menu mark toggle works only when marks apply per file.
-			if (_presenter.FileMarkMode == FileMarkMode.File)
+			if (_presenter.FileMarkMode == FileMarkMode.Manual)
 			{
 				if (commandAction.HasFlag(CommandAction.ContextMenu))
 				{

@@ -180,13 +180,13 @@ namespace FileWrangler.WPFGUI.WindowView.Main.Model
 		{
 			switch (e.Change)
 			{
-				case FileUpdateType.Added:
+				case FileUpdateType.PhysicalLoad:
 					{
 						FileListView flv = new FileListView(e.Item);
 						Add(flv);
 					}
 					break;
-				case FileUpdateType.Removed:
+				case FileUpdateType.PhysicalDelete:
 					{
 						// Files with no view attached are skipped.
 						FileListView flv = e.Item.Tag as FileListView;

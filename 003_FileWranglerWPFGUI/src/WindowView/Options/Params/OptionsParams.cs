@@ -1,6 +1,4 @@
 using System.Security.Cryptography;
-using FileWrangler.Engine.Common;
-using FileWrangler.WPFGUI.Properties;
 using FileWrangler.WPFGUI.WindowView.Options.Common;
 using FileWrangler.WPFGUI.WindowView.Options.Interface;
 using WelmeLio.Core.Architecture.Helper;

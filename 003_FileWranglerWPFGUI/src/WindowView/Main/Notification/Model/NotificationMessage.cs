@@ -144,11 +144,9 @@ namespace FileWrangler.WPFGUI.WindowView.Main.Notification.Model
 			{
 				switch (_messageLevel)
 				{
-					// Information, Error and Critical share normalAge; every other level falls to
-					// warningAge.
+					// Information and Error share normalAge; every other level falls to warningAge.
 					case MessageLevel.Information:
 					case MessageLevel.Error:
-					case MessageLevel.Critical:
 						_isVisible = AgeMillSeconds < normalAge;
 						break;
 					default:

@@ -1,4 +1,3 @@
-using FileWrangler.WPFGUI.WindowView.TableEditor.Exchange.Constant;
 using FileWrangler.WPFGUI.WindowView.TableEditor.Exchange.Helper;
 using FileWrangler.WPFGUI.WindowView.TableEditor.Exchange.Interface;
 using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;

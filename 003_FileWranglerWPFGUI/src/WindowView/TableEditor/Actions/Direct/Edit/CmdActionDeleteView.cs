@@ -32,12 +32,12 @@ public class CmdActionDeleteView : CmdActionBase
             // moves up into that position.
             var intRow = selection.Bounds.TopRow;
             view.RowsDelete(cellIterator);
-            context.Presenter.SelectRows(intRow);
+            context.Presenter.SelectRows(intRow, 1);
         }
         else if (selection.IsColumns())
         {
             view.ColumnsDelete(cellIterator);
-            context.Presenter.SelectAll();
+            context.Presenter.SelectAll(true);
         }
         else
         {

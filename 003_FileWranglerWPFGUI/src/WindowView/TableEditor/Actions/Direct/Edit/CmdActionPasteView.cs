@@ -58,7 +58,7 @@ public class CmdActionPasteView : CmdActionBase
         // A stored cell block takes precedence over any text on the clipboard.
         if (!string.IsNullOrEmpty(strCbb))
         {
-            var objCbb = ClipboardManager.LoadCellBlock(strCbb);
+            var objCbb = ClipboardManager.LoadCellBlock(strCbb, true);
             if (objCbb == null)
             {
                 // An unreadable cell block aborts before BeginCapture, so no empty undo step is

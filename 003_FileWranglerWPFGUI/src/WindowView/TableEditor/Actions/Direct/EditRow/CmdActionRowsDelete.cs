@@ -25,7 +25,7 @@ public class CmdActionRowsDelete : CmdActionBase
         // began.
         var intRow = selection.Bounds.TopRow;
         view.RowsDelete(cellIterator);
-        context.Presenter.SelectRows(intRow);
+        context.Presenter.SelectRows(intRow, 1);
 
         return new ActionCaptureGridChange(this, context, selection, view.Source.EndCapture());
     }
