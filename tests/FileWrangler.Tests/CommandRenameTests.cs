@@ -13,7 +13,7 @@ namespace FileWrangler.Tests
     /// </summary>
     public class CommandRenameTests
     {
-        private static string SaveRules(TempFolder folder, params FileWranglerule[] rules)
+        internal static string SaveRules(TempFolder folder, params FileWranglerule[] rules)
         {
             RenamingRules ruleSet = RenamingRules.CreateNew();
             foreach (FileWranglerule rule in rules)

@@ -3,7 +3,6 @@ namespace FileWrangler.Tests
     using System;
     using System.IO;
     using FileWrangler.Command.Services;
-    using FileWrangler.Engine.RenameRules;
     using FileWrangler.Engine.RenameRules.Rules.Operation;
     using Xunit;
 
@@ -14,16 +13,14 @@ namespace FileWrangler.Tests
         {
             using TempFolder files = new TempFolder().With("a.txt", "b.txt");
             using TempFolder ruleFolder = new TempFolder();
-            RenamingRules rules = RenamingRules.CreateNew();
-            rules.Rules.Add(new Rule_TextAdd { Text = "new_" });
-            rules.SaveAs(ruleFolder.Combine("rules.ruleset"));
+            string rules = CommandRenameTests.SaveRules(ruleFolder, new Rule_TextAdd { Text = "new_" });
 
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
             Console.SetOut(output);
             try
             {
-                typeof(AppProductFileWranglerService).Assembly.EntryPoint.Invoke(null, new object[] { new[] { files.Path, ruleFolder.Combine("rules.ruleset") } });
+                typeof(AppProductFileWranglerService).Assembly.EntryPoint.Invoke(null, new object[] { new[] { files.Path, rules } });
             }
             finally
             {
