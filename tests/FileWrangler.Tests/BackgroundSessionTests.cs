@@ -4,6 +4,8 @@ namespace FileWrangler.Tests
     using System.Threading;
     using FileWrangler.Engine.Operation;
     using FileWrangler.Engine.RenameRules;
+    using FileWrangler.Engine.RenameRules.Rules;
+    using FileWrangler.Engine.RenameRules.Rules.Interface;
     using FileWrangler.Engine.RenameRules.Rules.Operation;
     using WelmeLio.Core.Architecture;
     using WelmeLio.Core.Architecture.Interface;
@@ -42,6 +44,32 @@ namespace FileWrangler.Tests
             ITracker tracker = session.StartRename(session.GetRenameJobList(), false);
             Assert.True(SpinWait.SpinUntil(() => !tracker.IsActive(), TimeSpan.FromSeconds(20)));
             Assert.Equal(new[] { "x_a.txt", "x_b.txt" }, files.Names());
+        }
+
+        [Fact]
+        public void Session_RemovingARuleAtAnIndex_ReappliesWithoutIt_AndItsUndoBringsItBack()
+        {
+            using TempFolder files = new TempFolder().With("a.txt");
+            using Background background = new Background();
+            Session session = new Session(background, true);
+            session.RuleSet = RenamingRules.CreateNew(true);
+            FileWranglerule first = new Rule_TextAdd { Text = "x_" };
+            FileWranglerule second = new Rule_TextAdd { Text = "y_" };
+            session.RuleSet.Rules.Add(first);
+            session.RuleSet.Rules.Add(second);
+            session.PhysicalFiles.RootDirectory = files.Path;
+            Func<string, bool> previews = name => SpinWait.SpinUntil(() => session.RenameFiles.Count == 1 && session.RenameFiles[0].NewName == name, TimeSpan.FromSeconds(20));
+            Assert.True(previews("y_x_a.txt"));
+            Assert.Equal(2, second.Index);
+
+            session.RuleSet.Rules.RemoveAt(0);
+
+            Assert.True(previews("y_a.txt"));
+            Assert.Equal(1, second.Index);
+            Assert.Null(((IRenamingRuleElement)first).Parent);
+            session.RuleSet.UndoBroker.UndoStack.Undo();
+            Assert.True(previews("y_x_a.txt"));
+            Assert.Equal(2, second.Index);
         }
     }
 }

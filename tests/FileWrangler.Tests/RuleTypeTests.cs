@@ -114,6 +114,8 @@ namespace FileWrangler.Tests
             yield return Case(new Rule_TextReplace { SearchFor = "b*d", ReplaceWith = "X", SearchType = SearchOptions.Wildcard, MatchCase = true }, new[] { "abcde.txt", "aBcde.txt" }, "aXe.txt", "aBcde.txt");
             yield return Case(new Rule_TextReplace { SearchFor = "(\\d+)", ReplaceWith = "[$1]", SearchType = SearchOptions.RegularExpression }, new[] { "a12b3.txt" }, "a[12]b[3].txt");
             yield return Case(new Rule_TextReplace { SearchFor = "cafe", ReplaceWith = "tea", WholeWord = true }, new[] { "Cafe bar.txt", "cafeteria.txt" }, "tea bar.txt", "cafeteria.txt");
+            yield return Case(new Rule_TextReplace { SearchFor = "café", ReplaceWith = "bar", IgnoreAccents = true }, new[] { "cafe day.txt", "Café night.txt" }, "bar day.txt", "bar night.txt");
+            yield return Case(new Rule_TextReplaceBulk { IgnoreAccents = true, LookupItems = { new LookupEntry("café", "bar") } }, new[] { "Café night.txt" }, "bar night.txt");
             yield return Case(new Rule_TextReplaceBulk { LookupItems = { new LookupEntry("one", "1"), new LookupEntry("1", "uno"), new LookupEntry("_old", string.Empty) } }, new[] { "one_old.txt", "two.txt" }, "uno.txt", "two.txt");
             yield return Case(new Rule_TextReverse(), new[] { "abc.txt", "x" }, "cba.txt", "x");
             yield return Case(new Rule_TextReverse { Action = ReverseAction.End, Length = 2 }, new[] { "abcd.txt" }, "abdc.txt");

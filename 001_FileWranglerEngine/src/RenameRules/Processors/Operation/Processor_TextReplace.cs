@@ -102,6 +102,9 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
       {
         bool LastReplace = false;
 
+        if (_bIgnoreAccents)
+          strSource = strSource.RemoveDiacritics();
+
         // After a non-empty match, a pattern can also match empty at the very next position.
         // LastReplace lets one empty match through per run and blanks the next one, so that a
         // replacement is not doubled.

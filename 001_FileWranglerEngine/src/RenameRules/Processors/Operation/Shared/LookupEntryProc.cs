@@ -84,6 +84,9 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation.Shared
       {
         bool LastReplace = false;
 
+        if (processorContext.IgnoreAccents)
+          strSource = strSource.RemoveDiacritics();
+
         // Empty matches are handled as in the single replace: one empty match is allowed after
         // each replacement and the next is blanked.
         return _reMatch.Replace(strSource, match =>

@@ -8,7 +8,7 @@ namespace WelmeLio.Core.Collections.List.Indexed
 
     /// <summary>
     /// A list that counts its changes and tells a subclass of each one: after an Add or a Move, before
-    /// a Remove, RemoveAt or Clear, so the item is still there to read.
+    /// a Remove, so the item is still there to read.
     /// </summary>
     public class SyncableIndexedNotify<T> : IEnumerable<T>
     {
@@ -38,11 +38,20 @@ namespace WelmeLio.Core.Collections.List.Indexed
             OnCollectionChanged(CollectionChangeAction.Add, intIndex);
         }
 
+        /// <summary>
+        /// Tells of RemoveAt and Remove while the item is still there and of Reset from intIndex once it
+        /// is out; an enumeration on another thread waits until then.
+        /// </summary>
         public void RemoveAt(int intIndex)
         {
-            OnCollectionChanged(CollectionChangeAction.RemoveAt, intIndex);
-            _lstItems.RemoveAt(intIndex);
-            _intChangeCount++;
+            lock (_lstItems)
+            {
+                OnCollectionChanged(CollectionChangeAction.RemoveAt, intIndex);
+                OnCollectionChanged(CollectionChangeAction.Remove, intIndex);
+                _lstItems.RemoveAt(intIndex);
+                _intChangeCount++;
+                OnCollectionChanged(CollectionChangeAction.Reset, intIndex);
+            }
         }
 
         /// <summary>
@@ -95,9 +104,15 @@ namespace WelmeLio.Core.Collections.List.Indexed
             return intResult;
         }
 
+        /// <summary>
+        /// Enumerates a copy, so the list can change meanwhile.
+        /// </summary>
         public IEnumerator<T> GetEnumerator()
         {
-            return _lstItems.GetEnumerator();
+            lock (_lstItems)
+            {
+                return ((IEnumerable<T>)_lstItems.ToArray()).GetEnumerator();
+            }
         }
 
         IEnumerator IEnumerable.GetEnumerator()
