@@ -95,6 +95,21 @@ public class FileWranglerWindowManagerService : IFileWranglerWindowManagerServic
 
             _viewManager!.ActivateView(mainForm);
         }
+
+        // A rule set given with no folder or shortcut opens in the caller, else in a new window.
+        if (fileListParser.Count == 0 && !string.IsNullOrEmpty(fileListParser.RuleSet))
+        {
+            WindowMainModel? mainForm = windowCaller;
+
+            if (mainForm == null)
+            {
+                mainForm = _viewManager!.ShowView<WindowMainModel>()!;
+                intNewWindowCount++;
+            }
+
+            mainForm.CommandRulesetOpen.Execute(new System.IO.FileInfo(fileListParser.RuleSet));
+            _viewManager!.ActivateView(mainForm);
+        }
         return intNewWindowCount;
     }
 

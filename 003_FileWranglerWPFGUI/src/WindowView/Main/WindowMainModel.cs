@@ -264,7 +264,7 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 
 			if(RuleSet_CheckSave() == true)
 			{
-				RuleSet_Open(infoFile?.Name);
+				RuleSet_Open(infoFile?.FullName);
 				Application_UpdateTitle();
 			}
 		}
@@ -665,7 +665,7 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 					ClearSelection();
 					foreach(FileWranglerule rule in rules)
 					{
-						targetList.Insert(insertIndex, rule);
+						targetList.Insert(insertIndex++, rule);
 					}
 				}
 				finally

@@ -34,6 +34,7 @@ namespace FileWrangler.WPFGUI.WindowView.Progress
             Loaded += WindowView_Loaded;
             Closing += WindowView_Closing;
             Closed += WindowView_Closed;
+            DataContextChanged += WindowView_DataContextChanged;
 
             // The grid only gets the custom colour scheme when the located visual service is the
             // FileWrangler one; otherwise it keeps its default.
@@ -41,10 +42,6 @@ namespace FileWrangler.WPFGUI.WindowView.Progress
             {
                 gridView.ColorScheme = fileWranglerAppVisualService.CreateColorSchema(Colors.Transparent);
             }
-
-            // RoutedCommandBindings reads ViewModel, which casts DataContext; with no DataContext
-            // yet this throws, so the model must be in place when the window is built.
-            CommandBindings.AddRange(RoutedCommandBindings);
         }
 
 
@@ -87,6 +84,16 @@ namespace FileWrangler.WPFGUI.WindowView.Progress
         };
 
 
+        /// <summary>
+        /// RoutedCommandBindings reads ViewModel, so the bindings are added once the model is the
+        /// data context.
+        /// </summary>
+        private void WindowView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            CommandBindings.AddRange(RoutedCommandBindings);
+        }
+
+
         private void WindowView_Loaded(object sender, RoutedEventArgs e)
         {
             if (ViewModel != null)
@@ -123,6 +130,7 @@ namespace FileWrangler.WPFGUI.WindowView.Progress
             Loaded -= WindowView_Loaded;
             Closing -= WindowView_Closing;
             Closed -= WindowView_Closed;
+            DataContextChanged -= WindowView_DataContextChanged;
         }
 
     }
