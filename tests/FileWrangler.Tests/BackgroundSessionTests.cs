@@ -20,7 +20,7 @@ namespace FileWrangler.Tests
         public void Session_ScansAppliesAndRenamesInTheBackground()
         {
             using TempFolder files = new TempFolder().With("a.txt", "b.txt");
-            using Background background = new Background();
+            Background background = new Background();
             Session session = new Session(background, true);
             bool refreshed = false;
             int reported = 0;
@@ -50,7 +50,7 @@ namespace FileWrangler.Tests
         public void Session_RemovingARuleAtAnIndex_ReappliesWithoutIt_AndItsUndoBringsItBack()
         {
             using TempFolder files = new TempFolder().With("a.txt");
-            using Background background = new Background();
+            Background background = new Background();
             Session session = new Session(background, true);
             session.RuleSet = RenamingRules.CreateNew(true);
             FileWranglerule first = new Rule_TextAdd { Text = "x_" };

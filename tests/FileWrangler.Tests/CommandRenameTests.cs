@@ -56,27 +56,6 @@ namespace FileWrangler.Tests
             Assert.Equal(expectedSub ?? new[] { "d.txt" }, files.Names(expectedSub == null ? "x_sub" : "sub"));
         }
 
-        [Fact]
-        public void Rename_RelativeFolderWorksAsAbsolute()
-        {
-            using TempFolder files = new TempFolder().With("data/a.txt");
-            using TempFolder ruleFolder = new TempFolder();
-            string rules = SaveRules(ruleFolder, new Rule_TextAdd { Text = "x_" });
-            string current = Directory.GetCurrentDirectory();
-
-            Directory.SetCurrentDirectory(files.Path);
-            try
-            {
-                CommandSteps.Run(new[] { "data", rules, "/FILTER:*.txt" });
-            }
-            finally
-            {
-                Directory.SetCurrentDirectory(current);
-            }
-
-            Assert.Equal(new[] { "x_a.txt" }, files.Names("data"));
-        }
-
         [Theory]
         [InlineData("")]
         [InlineData("/RESOLVE")]

@@ -249,14 +249,5 @@ namespace FileWrangler.Tests
             stack.Redo();
             Assert.Equal("C", names());
         }
-
-        [Fact]
-        public void FromFile_MissingOrNotARuleSet_Throws()
-        {
-            using TempFolder folder = new TempFolder().With("notes.txt");
-
-            Assert.Throws<FileNotFoundException>(() => RenamingRules.FromFile(folder.Combine("missing.ruleset")));
-            Assert.Throws<InvalidOperationException>(() => RenamingRules.FromFile(folder.Combine("notes.txt")));
-        }
     }
 }

@@ -12,7 +12,7 @@ namespace WelmeLio.Core.Architecture
     /// Runs actions one after another on its own worker thread, started by the first Start, or on the
     /// calling thread (Run).
     /// </summary>
-    public class Background : IDisposable
+    public class Background
     {
         private readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
         private Thread _thread;
@@ -54,11 +54,6 @@ namespace WelmeLio.Core.Architecture
             Execute<TAction, TP, TR>(monitor);
 
             return monitor.Result;
-        }
-
-        public void Dispose()
-        {
-            _queue.CompleteAdding();
         }
 
         private static void Execute<TAction, TP, TR>(Monitor<TP, TR> monitor)

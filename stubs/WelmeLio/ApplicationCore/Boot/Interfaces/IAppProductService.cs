@@ -1,21 +1,10 @@
 // Stand-in for the vendor framework WelmeLio (not available here): only what FileWrangler calls.
 namespace WelmeLio.ApplicationCore.Boot.Interfaces
 {
-    using WelmeLio.ApplicationCore.Boot.Services;
-
     /// <summary>
-    /// What the product is and how it starts.
+    /// What the product is and how it starts; FileWrangler only registers and removes it.
     /// </summary>
     public interface IAppProductService
     {
-        StartupType StartupMode { get; }
-
-        string ProductCode { get; }
-
-        string[] AlternativeProductCodes { get; }
-
-        string LicenseRolesRequired { get; }
-
-        string GetAboutText();
     }
 }

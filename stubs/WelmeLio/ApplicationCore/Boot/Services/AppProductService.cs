@@ -4,21 +4,18 @@ namespace WelmeLio.ApplicationCore.Boot.Services
     using WelmeLio.ApplicationCore.Boot.Interfaces;
 
     /// <summary>
-    /// Base of a product's description; the product overrides what differs.
+    /// Base of a product's description; the product gives each member.
     /// </summary>
-    public class AppProductService : IAppProductService
+    public abstract class AppProductService : IAppProductService
     {
-        public virtual StartupType StartupMode => StartupType.Interactive;
+        public abstract StartupType StartupMode { get; }
 
-        public virtual string ProductCode => string.Empty;
+        public abstract string ProductCode { get; }
 
-        public virtual string[] AlternativeProductCodes => new string[0];
+        public abstract string[] AlternativeProductCodes { get; }
 
-        public virtual string LicenseRolesRequired => string.Empty;
+        public abstract string LicenseRolesRequired { get; }
 
-        public virtual string GetAboutText()
-        {
-            return string.Empty;
-        }
+        public abstract string GetAboutText();
     }
 }

@@ -2,11 +2,10 @@
 namespace WelmeLio.ApplicationCore.Boot.Services
 {
     /// <summary>
-    /// How an application starts: with its user interface, or directly (a command line tool).
+    /// How an application starts: directly (a command line tool).
     /// </summary>
     public enum StartupType
     {
-        Interactive,
         Direct
     }
 }

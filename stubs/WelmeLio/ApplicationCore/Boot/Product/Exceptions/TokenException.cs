@@ -8,9 +8,5 @@ namespace WelmeLio.ApplicationCore.Boot.Product.Exceptions
     /// </summary>
     public class TokenException : Exception
     {
-        public TokenException(string strMessage)
-            : base(strMessage)
-        {
-        }
     }
 }

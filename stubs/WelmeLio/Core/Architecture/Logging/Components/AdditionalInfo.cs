@@ -9,7 +9,6 @@ namespace WelmeLio.Core.Architecture.Logging.Components
     [Flags]
     public enum AdditionalInfo
     {
-        None = 0,
         ThreadInfo = 1,
         ClassName = 2
     }

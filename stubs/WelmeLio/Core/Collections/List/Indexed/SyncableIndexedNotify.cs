@@ -7,8 +7,8 @@ namespace WelmeLio.Core.Collections.List.Indexed
     using WelmeLio.Core.Collections.Constant;
 
     /// <summary>
-    /// A list that counts its changes and tells a subclass of each one: after an Add or a Move, before
-    /// a Remove, so the item is still there to read.
+    /// A list that counts its changes and tells a subclass of each one: after an Add or a Move; before
+    /// a Remove (and a RemoveAt), so the item is still there to read; a Reset once a RemoveAt is done.
     /// </summary>
     public class SyncableIndexedNotify<T> : IEnumerable<T>
     {

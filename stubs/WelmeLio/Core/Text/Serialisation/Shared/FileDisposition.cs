@@ -8,7 +8,6 @@ namespace WelmeLio.Core.Text.Serialisation.Shared
     {
         None,
         Other,
-        Text,
         Audio,
         Image
     }

@@ -13,8 +13,6 @@ namespace WelmeLio.Core.WEB.Common.MIMETypes
     {
         private static readonly Dictionary<string, FileDisposition> _dictTypes = new Dictionary<string, FileDisposition>(StringComparer.OrdinalIgnoreCase)
         {
-            { ".txt", FileDisposition.Text }, { ".csv", FileDisposition.Text }, { ".xml", FileDisposition.Text },
-            { ".htm", FileDisposition.Text }, { ".html", FileDisposition.Text }, { ".json", FileDisposition.Text },
             { ".mp3", FileDisposition.Audio }, { ".wav", FileDisposition.Audio }, { ".flac", FileDisposition.Audio },
             { ".ogg", FileDisposition.Audio }, { ".m4a", FileDisposition.Audio }, { ".wma", FileDisposition.Audio },
             { ".jpg", FileDisposition.Image }, { ".jpeg", FileDisposition.Image }, { ".png", FileDisposition.Image },
