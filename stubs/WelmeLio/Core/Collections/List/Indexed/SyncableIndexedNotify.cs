@@ -9,6 +9,7 @@ namespace WelmeLio.Core.Collections.List.Indexed
     /// <summary>
     /// A list that counts its changes and tells a subclass of each one: after an Add or a Move; before
     /// a Remove (and a RemoveAt), so the item is still there to read; a Reset once a RemoveAt is done.
+    /// Each change holds the list's lock, so an enumeration on another thread waits until it is done.
     /// </summary>
     public class SyncableIndexedNotify<T> : IEnumerable<T>
     {
@@ -33,14 +34,17 @@ namespace WelmeLio.Core.Collections.List.Indexed
 
         public void Insert(int intIndex, T item)
         {
-            _lstItems.Insert(intIndex, item);
-            _intChangeCount++;
-            OnCollectionChanged(CollectionChangeAction.Add, intIndex);
+            lock (_lstItems)
+            {
+                _lstItems.Insert(intIndex, item);
+                _intChangeCount++;
+                OnCollectionChanged(CollectionChangeAction.Add, intIndex);
+            }
         }
 
         /// <summary>
         /// Tells of RemoveAt and Remove while the item is still there and of Reset from intIndex once it
-        /// is out; an enumeration on another thread waits until then.
+        /// is out.
         /// </summary>
         public void RemoveAt(int intIndex)
         {
@@ -61,14 +65,17 @@ namespace WelmeLio.Core.Collections.List.Indexed
         {
             int intRemoved = 0;
 
-            for (int intIndex = _lstItems.Count - 1; intIndex >= 0; intIndex--)
+            lock (_lstItems)
             {
-                if (funcRemove(_lstItems[intIndex]))
+                for (int intIndex = _lstItems.Count - 1; intIndex >= 0; intIndex--)
                 {
-                    OnCollectionChanged(CollectionChangeAction.Remove, intIndex);
-                    _lstItems.RemoveAt(intIndex);
-                    _intChangeCount++;
-                    intRemoved++;
+                    if (funcRemove(_lstItems[intIndex]))
+                    {
+                        OnCollectionChanged(CollectionChangeAction.Remove, intIndex);
+                        _lstItems.RemoveAt(intIndex);
+                        _intChangeCount++;
+                        intRemoved++;
+                    }
                 }
             }
 
@@ -87,11 +94,14 @@ namespace WelmeLio.Core.Collections.List.Indexed
                 return;
             }
 
-            T item = _lstItems[intIndex];
-            _lstItems.RemoveAt(intIndex);
-            _lstItems.Insert(intTarget, item);
-            _intChangeCount++;
-            OnCollectionChanged(CollectionChangeAction.Move, intIndex, intTarget);
+            lock (_lstItems)
+            {
+                T item = _lstItems[intIndex];
+                _lstItems.RemoveAt(intIndex);
+                _lstItems.Insert(intTarget, item);
+                _intChangeCount++;
+                OnCollectionChanged(CollectionChangeAction.Move, intIndex, intTarget);
+            }
         }
 
         /// <summary>
