@@ -3,7 +3,9 @@ namespace FileWrangler.Tests
     using System;
     using System.IO;
     using System.Linq;
+    using FileWrangler.Engine.Operation;
     using FileWrangler.Engine.RenameRules;
+    using FileWrangler.Engine.RenameRules.Constant;
     using FileWrangler.Engine.RenameRules.Rules;
     using FileWrangler.Engine.RenameRules.Rules.Operation;
     using Xunit;
@@ -54,6 +56,36 @@ namespace FileWrangler.Tests
 
             Assert.Equal(expectedRoot.OrderBy(n => n, StringComparer.Ordinal), files.Names());
             Assert.Equal(expectedSub ?? new[] { "d.txt" }, files.Names(expectedSub == null ? "x_sub" : "sub"));
+        }
+
+        [Fact]
+        public void Scan_WithoutLongPaths_StopsAtTheTargetDepth()
+        {
+            using TempFolder files = new TempFolder().With("a.txt", "sub/b.txt", "sub/deep/c.txt");
+            foreach ((int depth, string[] expected) in new[] { (-1, new[] { "a.txt" }), (1, new[] { "a.txt", "b.txt" }) })
+            {
+                Session session = new Session(false);
+                session.PhysicalFiles.SubDirectoryDepth = depth;
+                session.PhysicalFiles.RootDirectory = files.Path;
+                session.PhysicalRefreshDirect();
+
+                Assert.Equal(expected, Enumerable.Range(0, session.RenameFiles.Count).Select(i => session.RenameFiles[i].CurrentName).OrderBy(n => n, StringComparer.Ordinal));
+            }
+        }
+
+        [Fact]
+        public void Preview_ResolvedConflictsShowTheirSuffix()
+        {
+            using TempFolder files = new TempFolder().With("a.txt", "b.txt");
+            Session session = new Session(true);
+            session.RuleSet = RenamingRules.CreateNew();
+            session.RuleSet.Rules.Add(new Rule_TextReplace { SearchFor = "^[ab]$", ReplaceWith = "same", SearchType = SearchOptions.RegularExpression });
+            session.ResolveConflicts = true;
+            session.PhysicalFiles.RootDirectory = files.Path;
+            session.PhysicalRefreshDirect();
+            session.ApplyRulesDirect();
+
+            Assert.Equal(new[] { "same_v1.txt", "same_v2.txt" }, Enumerable.Range(0, session.RenameFiles.Count).Select(i => session.RenameFiles[i].NewName).OrderBy(n => n, StringComparer.Ordinal));
         }
 
         [Theory]

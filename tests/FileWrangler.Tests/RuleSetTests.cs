@@ -130,6 +130,7 @@ namespace FileWrangler.Tests
     <Rule_Base xsi:type=""Rule_TextReplaceBulk"">
       <Name>Lookup</Name><AppliesTo>File_Name</AppliesTo><Enabled>true</Enabled>
       <LookupList><Entry xsi:type=""LookupEntry""><Find>a</Find><Replace>b</Replace></Entry><Entry xsi:type=""Other"" /></LookupList>
+      <Sorter><Comparer Name=""CurrentName"" Direction=""Ascending"" /></Sorter>
     </Rule_Base>
     <Rule_Base xsi:type=""Rule_NumbersAdd"">
       <Name>Numbers</Name><AppliesTo>File_Name</AppliesTo><Enabled>true</Enabled>
@@ -140,6 +141,7 @@ namespace FileWrangler.Tests
 
             Assert.True(FileMigration.MigrateOldFile(folder.Combine("old.xml"), folder.Combine("new.ruleset")));
             RenamingRules rules = FileExchange.FromFile(folder.Combine("new.ruleset"));
+            Assert.DoesNotContain("<Sorter", File.ReadAllText(folder.Combine("new.ruleset")));
 
             Assert.Equal(new[] { "Replace photo", "Date", "Lookup", "Numbers" }, rules.Rules.Select(r => r.Name));
             Rule_TextReplace replace = Assert.IsType<Rule_TextReplace>(rules.Rules[0]);

@@ -7,6 +7,8 @@ namespace FileWrangler.Tests
     using System.Text.RegularExpressions;
     using FileWrangler.Engine.Operation;
     using FileWrangler.Engine.Operation.Constants;
+    using FileWrangler.Engine.Operation.Sorting;
+    using FileWrangler.Engine.Operation.Sorting.Constant;
     using FileWrangler.Engine.RenameRules;
     using FileWrangler.Engine.RenameRules.Constant;
     using FileWrangler.Engine.RenameRules.Rules;
@@ -83,6 +85,7 @@ namespace FileWrangler.Tests
             yield return Case(new Rule_ChangeExtension { Change = ExtensionAction.Remove }, plain, "my file", "noext", "a.b");
             yield return Case(new Rule_DateTimeAdd { Source = DateSource.FileModified, Display = FormatDateTime.Custom, DisplayManual = "yyyy-MM-dd", RegionName = "en-US" }, plain, "2020-05-06 - my file.txt", "2020-05-06 - noext", "2020-05-06 - a.b.TXT");
             yield return Case(new Rule_DateTimeReplace { OutputFormat = FormatDateTime.Sortable }, new[] { "report 2021-03-04.txt", "no date.txt" }, "report 2021-03-04 00.00.00.txt", "no date.txt");
+            yield return Case(new Rule_DateTimeReplace { MatchFormat = MatchMethodDateTime.Manual, MatchExpression = "yyyy-MM-dd HH-mm", OutputFormat = FormatDateTime.Custom, FormatCustom = "yyyyMMdd_HHmm" }, new[] { "log 2021-03-04 14-05.txt" }, "log 20210304_1405.txt");
             yield return Case(new Rule_DateTimeReplace { MatchFormat = MatchMethodDateTime.Unix, OutputFormat = FormatDateTime.Custom, FormatCustom = "yyyy", Action = ReplaceOperationDateTime.Add, ActionTimeSpan = TimeSpan.FromDays(366) }, new[] { "log 1600000000.txt" }, "log 2021.txt");
             yield return Case(new Rule_HTMLEncode(), new[] { "a&b.txt", "<tag>.txt" }, "a&amp;b.txt", "&lt;tag&gt;.txt");
             yield return Case(new Rule_HTMLEncode { Encode = false }, new[] { "a&amp;b.txt" }, "a&b.txt");
@@ -100,6 +103,7 @@ namespace FileWrangler.Tests
             yield return Case(new Rule_NumbersReplace { Match = ReplaceMatchNumber.Offset, Offset = 1, Action = ReplaceOperationNumber.Replace, NumberReplace = "7", Digits = 3 }, new[] { "ep 5 part 2.txt" }, "ep 5 part 007.txt");
             yield return Case(new Rule_PathNameAdd(), new[] { "Holiday/a.txt", "Work/b.txt" }, "Holiday - a.txt", "Work - b.txt");
             yield return Case(new Rule_SpaceAdd(), new[] { "MyHolidayPhoto.jpg" }, "My Holiday Photo.jpg");
+            yield return Case(new Rule_SpaceAdd { ExpandSource = CharacterClass.Punctuation, ExpandWhere = Placement.Around }, new[] { "a,b c, d.txt" }, "a , b c , d.txt");
             yield return Case(new Rule_SpaceRemove(), new[] { " a   b .txt" }, "a b.txt");
             yield return Case(new Rule_SplitName(), new[] { "artist-title.mp3", "single.mp3" }, "title-artist.mp3", "single.mp3");
             yield return Case(new Rule_SplitName { Action = SplitAction.Delete }, new[] { "artist-title-2020.mp3" }, "title-2020.mp3");
@@ -112,6 +116,7 @@ namespace FileWrangler.Tests
             yield return Case(new Rule_TextRemove { ApplyTo = TextAnchorRemove.KeepTruncate, Length = 3 }, new[] { "abcdef.txt" }, "abc.txt");
             yield return Case(new Rule_TextReplace { SearchFor = "a.", ReplaceWith = "$" }, new[] { "a.a_ab.txt", "A.b.txt" }, "$a_ab.txt", "$b.txt");
             yield return Case(new Rule_TextReplace { SearchFor = "b*d", ReplaceWith = "X", SearchType = SearchOptions.Wildcard, MatchCase = true }, new[] { "abcde.txt", "aBcde.txt" }, "aXe.txt", "aBcde.txt");
+            yield return Case(new Rule_TextReplace { SearchFor = "x*", ReplaceWith = "-", SearchType = SearchOptions.RegularExpression }, new[] { "abc.txt" }, "-a-b-c-.txt");
             yield return Case(new Rule_TextReplace { SearchFor = "(\\d+)", ReplaceWith = "[$1]", SearchType = SearchOptions.RegularExpression }, new[] { "a12b3.txt" }, "a[12]b[3].txt");
             yield return Case(new Rule_TextReplace { SearchFor = "cafe", ReplaceWith = "tea", WholeWord = true }, new[] { "Cafe bar.txt", "cafeteria.txt" }, "tea bar.txt", "cafeteria.txt");
             yield return Case(new Rule_TextReplace { SearchFor = "café", ReplaceWith = "bar", IgnoreAccents = true }, new[] { "cafe day.txt", "Café night.txt" }, "bar day.txt", "bar night.txt");
@@ -149,6 +154,30 @@ namespace FileWrangler.Tests
             Assert.Equal(new[] { "b's_c.txt" }, Preview(names, new Rule_TextReplace { SearchFor = "b", ReplaceWith = "c" }, new Rule_TextReplace { SearchFor = "a", ReplaceWith = "b" }));
             Assert.Equal(new[] { "a-s-b.txt" }, Preview(names, new Rule_TextReplace { SearchFor = "'", ReplaceWith = "_" }, new Rule_TextReplace { SearchFor = "_", ReplaceWith = "/" }));
             Assert.Equal(new[] { "a's_B.txt" }, Preview(names, new Rule_TextReplace { SearchFor = "a", ReplaceWith = "b", Enabled = false }, new Rule_TextReplace { SearchFor = "b", ReplaceWith = "B", MatchCase = true }));
+        }
+
+        public class Holder
+        {
+            public Holder Inner { get; set; }
+
+            public string Name { get; set; }
+        }
+
+        [Fact]
+        public void Sorting_RandomKeyGivesEveryOrder_AndANullAlongAPathSortsFirst()
+        {
+            MemberComparer<Holder> random = new MemberComparer<Holder>();
+            random.Add("*", Direction.Ascending);
+            Assert.Contains(1, Enumerable.Range(0, 100).Select(i => random.Compare(new Holder(), new Holder())));
+
+            PropertyAccessorCache<Holder> paths = new PropertyAccessorCache<Holder>();
+            paths.Add("Inner.Name", "Inner name");
+            MemberComparer<Holder> byInnerName = new MemberComparer<Holder>();
+            byInnerName.Add("Inner.Name", Direction.Ascending);
+            byInnerName.Resolve(paths);
+            Holder[] items = { new Holder { Inner = new Holder { Name = "b" } }, new Holder(), new Holder { Inner = new Holder { Name = "a" } } };
+            Array.Sort(items, byInnerName);
+            Assert.Equal(new[] { null, "a", "b" }, items.Select(h => h.Inner?.Name));
         }
     }
 }

@@ -728,8 +728,8 @@ namespace FileWrangler.Engine.Operation
     }
 
     /// <summary>
-    /// On an incomplete rule pass OnApplyRulesEnd is not called, so the RenameFilesChanged hold
-    /// taken at the start is not released here.
+    /// On an incomplete rule pass OnApplyRulesEnd is not called, but the RenameFilesChanged hold
+    /// taken at the start is still released.
     /// </summary>
     internal void _BGTRules_NameUpdateEnd(bool bComplete)
     {
@@ -738,6 +738,8 @@ namespace FileWrangler.Engine.Operation
         GC.Collect();
         OnApplyRulesEnd();
       }
+      else
+        RenameFilesRelease();
     }
 
     internal void _BGTTags_LoadBegin()

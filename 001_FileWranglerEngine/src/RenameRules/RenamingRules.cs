@@ -463,7 +463,7 @@ namespace FileWrangler.Engine.RenameRules
 		/// </summary>
 		public static string CheckFileName(string strFileName)
 		{
-			return Path.GetDirectoryName(strFileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(strFileName) + ".ruleset";
+			return Path.Combine(Path.GetDirectoryName(strFileName), Path.GetFileNameWithoutExtension(strFileName) + ".ruleset");
 		}
 		#region helper(s)
 		/// <summary>

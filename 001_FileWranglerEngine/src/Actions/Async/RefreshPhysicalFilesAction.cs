@@ -168,9 +168,8 @@ namespace FileWrangler.Engine.Actions.Async
             session._BGTPhysical_AddFile(pfFile);
           }
 
-          // Here the recursion runs while intDepth is at most the target depth, which is one level
-          // further than the intDepth less than depth check in Directory_AddL.
-          if (intDepth <= depth)
+          // As in Directory_AddL, the recursion runs only while intDepth is below the target depth.
+          if (intDepth < depth)
             Directory_AddS(monitor, arrSubDirs[x].FullName, intDepth + 1);
         }
       }

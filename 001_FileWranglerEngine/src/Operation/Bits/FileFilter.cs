@@ -202,7 +202,7 @@ namespace FileWrangler.Engine.Operation.Bits
         {
           string strEntry = arrFilters[x].Trim();
           
-          if (delDecorate !=null)
+          if (delDecorate !=null && strEntry.Length > 0)
             strEntry = delDecorate(strEntry);
 
           if (strEntry.Length > 0)

@@ -142,7 +142,7 @@ namespace FileWrangler.Engine.Operation.FileTags
 
         public override bool Equals(object obj)
         {
-            return this.Equals((TagDescriptorCollection)obj);
+            return obj is TagDescriptorCollection tdcSource && this.Equals(tdcSource);
         }
 
         /// <summary>

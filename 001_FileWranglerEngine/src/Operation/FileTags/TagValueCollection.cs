@@ -78,8 +78,8 @@ namespace FileWrangler.Engine.Operation.FileTags
                 if (!object.Equals(_tdcDescriptors, value))
                 {
                     _tdcDescriptors = value;
-                    // Zero forces a prune unless the new collection has never had a removal.
-                    _intDescriptorVersion = 0;
+                    // -1 matches no delete version, so the values are always pruned to the new set.
+                    _intDescriptorVersion = -1;
 
                     this.SyncInternalDescriptors();
                     // Reassigning each value reruns conversion to the new descriptor types;

@@ -150,8 +150,8 @@ namespace FileWrangler.Engine.Operation.Model
             lock (_objLock)
             {
                 pfItem.Owner = this;
-                // IDs are never reused, even after _Clear.
-                pfItem.ID = _sUlNextFileId++;
+                // IDs are never reused, even after _Clear; the counter is shared by every collection.
+                pfItem.ID = System.Threading.Interlocked.Increment(ref _sUlNextFileId) - 1;
 
                 pfItem.RenameFile = null;
 

@@ -87,7 +87,7 @@ namespace FileWrangler.Engine.Operation.Model
                     // For a conflict that is being resolved, the entry's position in the conflict
                     // group gives the suffix. Position 0 gets "_v1", for example "a.txt" becomes
                     // "a_v1.txt".
-                    if (_sttNewNameState == Status.Changed_Resolve)
+                    if (NewNameState == Status.Changed_Resolve)
                     {
                         int intVersion = _rfcOwner.Session.Conflicts.IndexOf(_NewLocalPath, this);
                         if (intVersion != -1)
@@ -210,6 +210,7 @@ namespace FileWrangler.Engine.Operation.Model
         {
             _bUpdateState = true;
             _strNewName = null;
+            _intNewNameLength = -1;
         }
 
         internal Status _GetNewNameState(Boolean bConflict)

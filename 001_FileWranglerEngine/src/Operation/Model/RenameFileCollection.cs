@@ -92,8 +92,8 @@ namespace FileWrangler.Engine.Operation.Model
 
             _intIndexUpdate = Int32.MaxValue;
 
-            // The mark count is not reset here; it stays at its old cached value until
-            // _ResetMarkCount is called.
+            // The mark count is recomputed on its next read, as the new entries arrive marked.
+            _intMarkCount = -1;
             _intChangeCount = 0;
             _intRenameCount = 0;
         }

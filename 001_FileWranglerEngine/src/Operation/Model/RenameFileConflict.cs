@@ -181,11 +181,13 @@ namespace FileWrangler.Engine.Operation.Model
         }
 
         /// <summary>
-        /// Only the groups are cleared; TotalConflicts and LastTotalChange keep their last values.
+        /// Clears the groups and their count; LastTotalChange records the change.
         /// </summary>
         public void Clear()
         {
             _dictConflict.Clear();
+            _intTotalConflicts = 0;
+            _dtLastTotalChange = DateTime.Now;
         }
 
         public override string ToString()

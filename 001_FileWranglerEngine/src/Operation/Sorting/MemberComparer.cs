@@ -75,6 +75,8 @@ namespace FileWrangler.Engine.Operation.Sorting
           Trim();
 
           _intVersion++;
+
+          OnComparerChanged();
         }
       }
     }
@@ -202,9 +204,8 @@ namespace FileWrangler.Engine.Operation.Sorting
 
         if (cmpEntry.Name == "*")
         {
-          // Next(-1, 1) returns only -1 or 0, so a random key yields "less" or "tie", never
-          // "greater".
-          intResult = Equals(x, y) ? 0 : _rndOrder.Next(-1, 1);
+          // Next(-1, 2) returns -1, 0 or 1, so a random key yields "less", "tie" or "greater".
+          intResult = Equals(x, y) ? 0 : _rndOrder.Next(-1, 2);
         }
         else
         {

@@ -41,13 +41,13 @@ namespace FileWrangler.Engine.Operation.Sorting
         }
 
         /// <summary>
-        /// Walks the path one getter at a time, feeding each result into the next getter. The final
-        /// value must implement IComparable, or the cast throws.
+        /// Walks the path one getter at a time, feeding each result into the next getter; a null
+        /// along the path gives null. The final value must implement IComparable, or the cast throws.
         /// </summary>
         internal IComparable GetValue(T tSource)
         {
             object o = tSource;
-            for (int index = 0; index < _propertyInfos.Length; index++)
+            for (int index = 0; o != null && index < _propertyInfos.Length; index++)
             {
                 o = _compiledAccessors[index](o);
             }

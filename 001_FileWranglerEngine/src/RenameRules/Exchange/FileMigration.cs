@@ -146,10 +146,9 @@ namespace FileWrangler.Engine.RenameRules.Exchange
         {
             if (parent.HasElements)
             {
-				// Elements() gives a lazy sequence that ReplaceWith changes during the loop.
-				// Replacing an element can therefore stop the loop before later siblings are
-				// visited.
-				foreach (XElement element in parent.Elements())
+				// Elements() gives a lazy sequence that ReplaceWith changes during the loop, so the
+				// loop runs over a copy and every later sibling is still visited.
+				foreach (XElement element in parent.Elements().ToList())
 				{
 					string localName = element.Name.LocalName;
 					switch (localName)

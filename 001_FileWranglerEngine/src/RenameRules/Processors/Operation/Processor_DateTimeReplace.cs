@@ -363,7 +363,7 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
         /// </summary>
         private void MakeFormatRegex(string strSource, StringBuilder sbTarget)
         {
-            Regex re = new Regex(@"(\s+)|([y]+)|([M]+)|([d]+)|([h]+)|([m]+)|([s]+)|([f]+)|([t]+)|([z]+)");
+            Regex re = new Regex(@"(\s+)|([y]+)|([M]+)|([d]+)|([hH]+)|([m]+)|([s]+)|([f]+)|([t]+)|([z]+)");
 
             int nLastIndex = 0;
 
@@ -416,6 +416,7 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
                                 }
                                 break;
                             case 'h':
+                            case 'H':
                                 strGroup = "hr";
                                 nMin = strText.Length < 2 ? 1 : 0;
                                 nMax = Math.Max(strText.Length, 2);

@@ -56,7 +56,7 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
 				// Whitespace counts on neither side of punctuation runs, so adding spaces twice
 				// does not add extra spaces.
 				case CharacterClass.Punctuation:			strSource = "[^A-Za-z0-9\\s]";
-															strAlt = "[A-Za-z0-9\\s]";
+															strAlt = "[A-Za-z0-9]";
 															break;
 
 				case CharacterClass.SpecificCharacters:		strSource = "[" + _strSpecificChars.EscapeRegex() + "]";

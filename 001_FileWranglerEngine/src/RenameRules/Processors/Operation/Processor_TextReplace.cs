@@ -106,8 +106,8 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
           strSource = strSource.RemoveDiacritics();
 
         // After a non-empty match, a pattern can also match empty at the very next position.
-        // LastReplace lets one empty match through per run and blanks the next one, so that a
-        // replacement is not doubled.
+        // LastReplace blanks that one empty match, so that a replacement is not doubled; other
+        // empty matches get the replacement.
         return _reMatch.Replace(strSource, match =>
                                            {
                                              if (match.Length > 0)
@@ -121,8 +121,6 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
                                              // it, so it still gets the replacement.
                                              if (!LastReplace)
                                              {
-                                               LastReplace = true;
-
                                                return match.Result(_strReplaceWithLocal);
                                              }
 

@@ -87,8 +87,8 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation.Shared
         if (processorContext.IgnoreAccents)
           strSource = strSource.RemoveDiacritics();
 
-        // Empty matches are handled as in the single replace: one empty match is allowed after
-        // each replacement and the next is blanked.
+        // Empty matches are handled as in the single replace: the empty match right after a
+        // non-empty one is blanked, and other empty matches get the replacement.
         return _reMatch.Replace(strSource, match =>
                                            {
                                              if (match.Length > 0)
@@ -100,8 +100,6 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation.Shared
 
                                              if (!LastReplace)
                                              {
-                                               LastReplace = true;
-
                                                return match.Result(_strReplaceWithLocal);
                                              }
 
