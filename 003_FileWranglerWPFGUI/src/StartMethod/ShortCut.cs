@@ -152,10 +152,9 @@ namespace FileWrangler.WPFGUI.StartMethod
         /// </summary>
         public static string MakeFileName(string strFileName)
         {
-            string fileName = Path.GetDirectoryName(strFileName) +
-                Path.DirectorySeparatorChar +
+            string fileName = Path.Combine(Path.GetDirectoryName(strFileName),
                 Path.GetFileNameWithoutExtension(strFileName) +
-                ".bfrlnk";
+                ".bfrlnk");
             return fileName;
         }
 

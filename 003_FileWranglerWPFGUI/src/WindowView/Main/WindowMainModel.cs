@@ -962,7 +962,7 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 			}
 
 			// Rollback is set only when this parameter resolves to "ROLLBACK".
-			string target = obj.GetParameter("ROLLBACK");
+			string target = obj.GetParameter(string.Empty);
 
 			MsgShowSaveFile messageSave = new MsgShowSaveFile()
 			{

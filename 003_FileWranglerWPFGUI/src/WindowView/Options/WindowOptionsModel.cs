@@ -150,7 +150,7 @@ namespace FileWrangler.WPFGUI.WindowView.Options
 
             // Only pending changes lead to the prompt; settings that were already saved are left
             // alone.
-            if (_optionsParams.ChangeCount > 0)
+            if (_optionsParams.ChangeCount > _intChangeCount)
             {
                 MsgActionConfirmSingle msgConfirm = new MsgActionConfirmSingle
                 {

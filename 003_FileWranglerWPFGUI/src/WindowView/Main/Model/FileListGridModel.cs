@@ -672,11 +672,11 @@ namespace FileWrangler.WPFGUI.WindowView.Main.Model
 			ImageSource iconSource = cellPresenterIcon.IconImage as ImageSource;
 			if (iconSource != null)
 			{
-				// Both sides are multiplied by height / 16, so an image 32 high and 32 wide is
-				// reported as 64 by 64; for a 16-pixel icon the size is unchanged.
+				// Both sides are multiplied by 16 / height, so an image 32 high and 32 wide is
+				// reported as 16 by 16; for a 16-pixel icon the size is unchanged.
 				double sourceDim = iconSource.Height;
 				const double BASE_ICON_HEIGHT = 16.0;
-				double scale = sourceDim / BASE_ICON_HEIGHT;
+				double scale = BASE_ICON_HEIGHT / sourceDim;
 				cellPresenterIcon.ImageWidth = (float)(iconSource.Width * scale);
 				cellPresenterIcon.ImageHeight = (float)(iconSource.Height * scale);
 			}

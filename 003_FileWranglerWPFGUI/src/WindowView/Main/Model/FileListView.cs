@@ -122,6 +122,9 @@ namespace FileWrangler.WPFGUI.WindowView.Main.Model
 			set
 			{
 				_fiCurrentFile.CurrentName = value;
+				// The icon of the old name is dropped, so the next read loads the one for the new name.
+				_ihFileCurrent?.Dispose();
+				_ihFileCurrent = null;
 			}
 		}
 

@@ -56,10 +56,10 @@ namespace FileWrangler.WPFGUI.WindowView.Options.Common
 				return val2;
 			}
 
-			// The factory runs twice, once for the return value and once for the cached copy, so
-			// they can be separate objects.
+			// The factory runs once, and the object returned is the one cached, so changes made to
+			// it are saved.
 			objRet = funcDefault();
-			_dictionaryCache[strPath] = funcDefault();
+			_dictionaryCache[strPath] = objRet;
 
 			return (T)objRet;
 		}

@@ -229,14 +229,14 @@ namespace FileWrangler.WPFGUI.WindowView.Progress.Model
         }
 
         /// <summary>
-        /// Scales the image by its height over 16. For example a 32 by 32 image gives a factor of 2
-        /// and is reported as 64 by 64; a 16 pixel tall image keeps its size.
+        /// Scales the image to a height of 16. For example a 32 by 32 image gives a factor of 0.5
+        /// and is reported as 16 by 16; a 16 pixel tall image keeps its size.
         /// </summary>
         private void UpdateDimensions(CellPresenterCellImage cellPresenterIcon)
         {
             if (cellPresenterIcon.IconImage is ImageSource image)
             {
-                double dblScaleFactor = image.Height / 16.0;
+                double dblScaleFactor = 16.0 / image.Height;
                 cellPresenterIcon.ImageWidth = (float)(image.Width * dblScaleFactor);
                 cellPresenterIcon.ImageHeight = (float)(image.Height * dblScaleFactor);
             }

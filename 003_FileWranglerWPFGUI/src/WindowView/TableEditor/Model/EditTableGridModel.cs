@@ -199,7 +199,7 @@ namespace FileWrangler.WPFGUI.WindowView.TableEditor.Model
             Row currentRow;
             Column currentCol;
 
-            if (_dataSource.Rows.IsIndexInRange(presenter.Row))
+            if (_dataSource.Rows.IsIndexInRange(presenter.Row) && _dataSource.Columns.IsIndexInRange(col))
             {
                 currentRow = _dataSource.Rows[row];
                 currentCol = _dataSource.Columns[col];

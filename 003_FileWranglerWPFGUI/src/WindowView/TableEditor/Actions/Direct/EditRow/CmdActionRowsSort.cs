@@ -47,8 +47,8 @@ namespace FileWrangler.WPFGUI.WindowView.TableEditor.Actions.Direct.EditRow
             // than extending it.
             RowSortEditable rowSort = new RowSortEditable(RowSort.Empty);
 
-            // get a descending/ascending sort parameter
-            SortDirection sortDirection = objParams.GetParameter(SortDirection.Descending);
+            // get a descending/ascending sort parameter; ascending when none is given
+            SortDirection sortDirection = objParams.GetParameter(SortDirection.Ascending);
 
             // record the current sort so it can be undone
             RowSort sortPrevious = view.Rows.Sort.Clone();

@@ -59,7 +59,7 @@ namespace FileWrangler.WPFGUI.WindowView.TableEditor.Actions.Direct.GridView
                 case ZoomDirection.Out:
                     return context.Presenter.GetFontSize() > 6;
                 case ZoomDirection.Reset:
-                    return context.Presenter.GetFontSize() != 11;
+                    return context.Presenter.GetFontSize() != 12;
             }
 
             return true;

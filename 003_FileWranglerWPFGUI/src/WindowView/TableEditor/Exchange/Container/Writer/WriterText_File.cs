@@ -154,9 +154,10 @@ namespace FileWrangler.WPFGUI.WindowView.TableEditor.Exchange.Container.Writer
             // Flush first so that text written through Output lands before these bytes.
             _writerOut.Flush();
 
-            // These bytes skip the writer's encoding; characters outside ASCII are replaced.
+            // These bytes skip the writer's encoding, not the compression; characters outside
+            // ASCII are replaced.
             byte[] bufferOut = Encoding.ASCII.GetBytes(textOut);
-            _streamFile.Write(bufferOut, 0, bufferOut.Length);
+            _streamOut.Write(bufferOut, 0, bufferOut.Length);
         }
     }
 }

@@ -100,7 +100,18 @@ namespace FileWrangler.WPFGUI.WindowView.TableEditor.Exchange.Container.Writer
             }
             // Same buffer size and compression layering as WriterText_File, but aimed at the
             // temporary file.
-            _streamTemp = new FileStream(_strTempFileName, FileMode.Create, FileAccess.Write, FileShare.None, BUFFER_SIZE, FileOptions.SequentialScan);            
+            try
+            {
+                _streamTemp = new FileStream(_strTempFileName, FileMode.Create, FileAccess.Write, FileShare.None, BUFFER_SIZE, FileOptions.SequentialScan);
+            }
+            catch
+            {
+                // The lock on the target is released here, as OutputClose does nothing for a writer
+                // that never opened.
+                _streamFile?.Dispose();
+                _streamFile = null;
+                throw;
+            }
 
             if (_compress)
             {
@@ -167,9 +178,22 @@ namespace FileWrangler.WPFGUI.WindowView.TableEditor.Exchange.Container.Writer
             }
             catch
             {
-                // A failed delete or move is treated like a failed write, so the temporary file is
-                // removed.
-                bSucessful = false;
+                // A failed delete or move is passed on to the caller. The temporary file is removed
+                // only while the original is still there; once it is gone, the temporary file holds
+                // the only copy of the data.
+                if (File.Exists(_strFileName))
+                {
+                    try
+                    {
+                        File.Delete(_strTempFileName);
+                    }
+                    catch
+                    {
+                        // Suppress errors, so that the delete or move error is the one passed on
+                    }
+                }
+
+                throw;
             }
 
             if (!bSucessful)
@@ -195,7 +219,7 @@ namespace FileWrangler.WPFGUI.WindowView.TableEditor.Exchange.Container.Writer
             _writerOut.Flush();
 
             byte[] bufferOut = Encoding.ASCII.GetBytes(textOut);
-            _streamTemp.Write(bufferOut, 0, bufferOut.Length);
+            _streamOut.Write(bufferOut, 0, bufferOut.Length);
         }
 
         /// <summary>
