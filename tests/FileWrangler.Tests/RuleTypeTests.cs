@@ -106,6 +106,7 @@ namespace FileWrangler.Tests
             yield return Case(new Rule_SpaceAdd { ExpandSource = CharacterClass.Punctuation, ExpandWhere = Placement.Around }, new[] { "a,b c, d.txt" }, "a , b c , d.txt");
             yield return Case(new Rule_SpaceRemove(), new[] { " a   b .txt" }, "a b.txt");
             yield return Case(new Rule_SplitName(), new[] { "artist-title.mp3", "single.mp3" }, "title-artist.mp3", "single.mp3");
+            yield return Case(new Rule_SplitName { Action = SplitAction.Copy, Position2 = 0 }, new[] { "artist-title.mp3" }, "artist-artist-title.mp3");
             yield return Case(new Rule_SplitName { Action = SplitAction.Delete }, new[] { "artist-title-2020.mp3" }, "title-2020.mp3");
             yield return Case(new Rule_TextAdd { Text = "x", Position = { TextAction = AddTextAction.Action.AddEnd, Offset = 1 } }, new[] { "abc.txt", "a" }, "abxc.txt", "xa");
             yield return Case(new Rule_TextAdd { Text = "new", Position = { TextAction = AddTextAction.Action.Replace } }, new[] { "abc.txt" }, "new.txt");

@@ -36,8 +36,8 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
 
 		public override string ProcessValue(IProcessorContext processorContext, string strSource)
 		{
-			// No point processing if nothing would be changed
-			if (_nPosition1 == _nPosition2 && _saAction != SplitAction.Delete) return strSource;
+			// No point processing if nothing would be changed (a copy or delete at one position does)
+			if (_nPosition1 == _nPosition2 && _saAction != SplitAction.Delete && _saAction != SplitAction.Copy) return strSource;
 
 			if (string.IsNullOrEmpty(strSource)) return strSource;
 
