@@ -3,11 +3,11 @@ using FileWrangler.Engine.Operation.FileTags;
 namespace FileWrangler.Engine.Constant
 {
   //========================================================
-  public class GlabalConstants
+  public class GlobalConstants
   //========================================================
   {
     //--------------------------------------------------------
-    public GlabalConstants()
+    public GlobalConstants()
     //--------------------------------------------------------
     {
 
