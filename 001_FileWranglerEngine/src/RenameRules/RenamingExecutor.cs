@@ -28,9 +28,9 @@ namespace FileWrangler.Engine.RenameRules
 		{
 		}
 
-		internal RenamingExecutor(RenamingRules dataCleaner)
+		internal RenamingExecutor(RenamingRules ruleSet)
 		{
-			if (dataCleaner == null)
+			if (ruleSet == null)
 			{
 				_listOperations = new List<ProcessorBase>();
 			}
@@ -38,20 +38,20 @@ namespace FileWrangler.Engine.RenameRules
 			{
 				// Disabled or non-executable rules get no processor, so they never take part in
 				// Execute.
-				_listOperations = dataCleaner.Rules.Where(rule => (rule.Enabled && rule.IsExecutable)).Select(cellRule => cellRule.CreateProcessor()).Cast<ProcessorBase>().ToList();
+				_listOperations = ruleSet.Rules.Where(rule => (rule.Enabled && rule.IsExecutable)).Select(rule => rule.CreateProcessor()).ToList();
 			}
 			MakePrePostRegex();
 		}
 
-		internal RenamingExecutor(IEnumerable<RenamingRules> dataCleaners)
+		internal RenamingExecutor(IEnumerable<RenamingRules> ruleSets)
 		{
 			_listOperations = new List<ProcessorBase>();
-			foreach (RenamingRules dataCleaner in dataCleaners)
+			foreach (RenamingRules ruleSet in ruleSets)
 			{
-				if (dataCleaner != null)
+				if (ruleSet != null)
 				{
 					// Rule sets are concatenated in enumeration order and null sets are skipped.
-					_listOperations.AddRange(dataCleaner.Rules.Where(rule => (rule.Enabled && rule.IsExecutable)).Select(cellRule => cellRule.CreateProcessor()).Cast<ProcessorBase>());
+					_listOperations.AddRange(ruleSet.Rules.Where(rule => (rule.Enabled && rule.IsExecutable)).Select(rule => rule.CreateProcessor()));
 				}
 			}
 			MakePrePostRegex();
@@ -67,17 +67,16 @@ namespace FileWrangler.Engine.RenameRules
 		/// also hit them, and invalid characters are replaced last so no rule output can
 		/// reintroduce them.
 		/// </summary>
-		public string Execute(ProcessorContext fiFile)
+		public string Execute(ProcessorContext processorContext)
 		{
-			string result = fiFile.File.Physical.FileName;
-			int i = 0;
+			string result = processorContext.File.Physical.FileName;
 
 			// Pre remove of any unwanted characters, to get higher accuracy replace latin looks alikes with proper quote.
 			result = _rePreProcess.Replace(result, "'");
 
-			for (i = 0; i < _listOperations.Count; i = i + 1)
+			for (int i = 0; i < _listOperations.Count; i++)
 			{
-				result = _listOperations[i].ApplyRule(fiFile, result);
+				result = _listOperations[i].ApplyRule(processorContext, result);
 			}
 			// Post remove of any invalid characters
 			result = _rePostProcess.Replace(result, "-");

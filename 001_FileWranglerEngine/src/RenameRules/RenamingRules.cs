@@ -46,7 +46,7 @@ namespace FileWrangler.Engine.RenameRules
 		private RenamingRules()
 		{
 			_guidId = Guid.NewGuid();
-			_operatorCellCollection = new FileWrangleruleCollection(this);
+			_ruleCollection = new FileWrangleruleCollection(this);
 
 			_actionUndoBroker = new ActionUndoBroker();
 			_currentUndoContainer = _actionUndoBroker.UndoStack;
@@ -61,7 +61,7 @@ namespace FileWrangler.Engine.RenameRules
 			_guidId = ruleSetCopy._guidId;
 			_strFileName = ruleSetCopy._strFileName;
 			_intChangeCount = ruleSetCopy.ChangeCount;
-			_operatorCellCollection = new FileWrangleruleCollection(this, ruleSetCopy.Rules);
+			_ruleCollection = new FileWrangleruleCollection(this, ruleSetCopy.Rules);
 
 			_actionUndoBroker = new ActionUndoBroker();
 			_currentUndoContainer = _actionUndoBroker.UndoStack;
@@ -115,7 +115,7 @@ namespace FileWrangler.Engine.RenameRules
 		public int ChangeCount
 		{
 			// Counts changes on the set itself plus those tracked inside the rule collection.
-			get { return _intChangeCount + _operatorCellCollection.ChangeCount; }
+			get { return _intChangeCount + _ruleCollection.ChangeCount; }
 		}
 
 		[XmlIgnore]
@@ -128,10 +128,10 @@ namespace FileWrangler.Engine.RenameRules
 
 		public FileWrangleruleCollection Rules
 		{
-			get { return _operatorCellCollection; }
+			get { return _ruleCollection; }
 		}
 		#endregion property/ies
-		#region implementation IruleSetElement
+		#region implementation IRenamingRuleElement
 
 		[XmlIgnore]
 		IRenamingRuleElement IRenamingRuleElement.Parent
@@ -142,7 +142,7 @@ namespace FileWrangler.Engine.RenameRules
 		void IRenamingRuleElement.RefreshExecutable()
 		{
 		}
-		#endregion implementation IruleSetElement
+		#endregion implementation IRenamingRuleElement
 		#region implementation IRenamingRuleRoot
 
 		/// <summary>
@@ -250,22 +250,22 @@ namespace FileWrangler.Engine.RenameRules
 			}
 		}
 
-		protected virtual void OnRenamingRuleChanged(RenamingRuleChangeAction changeAction, IRenamingRuleElement jobElement, string propertyName)
+		protected virtual void OnRenamingRuleChanged(RenamingRuleChangeAction changeAction, IRenamingRuleElement ruleElement, string propertyName)
 		{
 			if (RenamingRuleChanged != null)
 			{
 				// Resolves the sender to its element so listeners get the element and its
 				// container, not an inner part.
-				jobElement = jobElement.GetElement();
-				RenamingRuleChanged(this, new RenamingRuleChangeEventArgs(changeAction, jobElement.GetContainer(), jobElement, propertyName));
+				ruleElement = ruleElement.GetElement();
+				RenamingRuleChanged(this, new RenamingRuleChangeEventArgs(changeAction, ruleElement.GetContainer(), ruleElement, propertyName));
 			}
 		}
 
-		protected virtual void OnRenamingRuleChanged(RenamingRuleChangeAction changeAction, IRenamingRuleContainer jobContainer, IRenamingRuleElement jobRule)
+		protected virtual void OnRenamingRuleChanged(RenamingRuleChangeAction changeAction, IRenamingRuleContainer ruleContainer, IRenamingRuleElement ruleElement)
 		{
 			if (RenamingRuleChanged != null)
 			{
-				RenamingRuleChanged(this, new RenamingRuleChangeEventArgs(changeAction, jobContainer, jobRule));
+				RenamingRuleChanged(this, new RenamingRuleChangeEventArgs(changeAction, ruleContainer, ruleElement));
 			}
 		}
 		#endregion eventing implementation
@@ -307,22 +307,22 @@ namespace FileWrangler.Engine.RenameRules
 
 			if (_undoEnabled)
 			{
-				var jobUndoBatch = _currentUndoContainer as UndoBatch;
-				if (jobUndoBatch?.Count > 0)
+				var undoBatch = _currentUndoContainer as UndoBatch;
+				if (undoBatch?.Count > 0)
 				{
-					if (jobUndoBatch.IsSingleAction())
+					if (undoBatch.IsSingleAction())
 					{
-						_actionUndoBroker.UndoStack.Push(jobUndoBatch.SingleAction());
+						_actionUndoBroker.UndoStack.Push(undoBatch.SingleAction());
 					}
 					else
 					{
-						_actionUndoBroker.UndoStack.Push(jobUndoBatch);
+						_actionUndoBroker.UndoStack.Push(undoBatch);
 						OnRenamingRuleChanged(RenamingRuleChangeAction.BatchComplete);
 					}
 					result = true;
 				}
 
-				_currentUndoContainer = _actionUndoBroker?.UndoStack;
+				_currentUndoContainer = _actionUndoBroker.UndoStack;
 			}
 
 			return result;
@@ -372,15 +372,15 @@ namespace FileWrangler.Engine.RenameRules
 		/// </summary>
 		public static RenamingRules CreateNew(bool enableUndo = false)
 		{
-			RenamingRules jobWork = new RenamingRules
+			RenamingRules ruleSet = new RenamingRules
 			{
 				_strFileName = string.Empty,
 			};
-			jobWork.ResetChangeCount();
-			jobWork.UndoEnabled = enableUndo;
-			jobWork.Loading = false;
+			ruleSet.ResetChangeCount();
+			ruleSet.UndoEnabled = enableUndo;
+			ruleSet.Loading = false;
 
-			return jobWork;
+			return ruleSet;
 		}
 
 		/// <summary>
@@ -389,16 +389,15 @@ namespace FileWrangler.Engine.RenameRules
 		/// </summary>
 		public static RenamingRules FromFile(string strFileName)
 		{
-			RenamingRules jobWork = null;
-			jobWork = FileExchange.FromFile(strFileName);
-			if (jobWork != null)
+			RenamingRules ruleSet = FileExchange.FromFile(strFileName);
+			if (ruleSet != null)
 			{
-				jobWork._strFileName = strFileName;
-				jobWork.ResetChangeCount();
-				jobWork.UndoEnabled = true;
-				jobWork.Loading = false;
+				ruleSet._strFileName = strFileName;
+				ruleSet.ResetChangeCount();
+				ruleSet.UndoEnabled = true;
+				ruleSet.Loading = false;
 			}
-			return jobWork;
+			return ruleSet;
 		}
 
 		/// <summary>
@@ -425,9 +424,9 @@ namespace FileWrangler.Engine.RenameRules
 			if (string.IsNullOrWhiteSpace(strValue))
 				return null;
 			RenamingRules result = null;
-			using (TextReader jobReader = new StringReader(strValue))
+			using (TextReader reader = new StringReader(strValue))
 			{
-				result = JSON.DecodeFrom<RenamingRules>(jobReader);
+				result = JSON.DecodeFrom<RenamingRules>(reader);
 				if (result != null)
 				{
 					result._strFileName = string.Empty;
@@ -443,9 +442,9 @@ namespace FileWrangler.Engine.RenameRules
 		public static string ToString(RenamingRules rcSave, bool bResetChanges)
 		{
 			var sb = new StringBuilder();
-			using (TextWriter jobWriter = new StringWriter(sb))
+			using (TextWriter writer = new StringWriter(sb))
 			{
-				JSON.EncodeTo(rcSave, jobWriter);
+				JSON.EncodeTo(rcSave, writer);
 			}
 
 			if (bResetChanges)
@@ -471,7 +470,7 @@ namespace FileWrangler.Engine.RenameRules
 		/// </summary>
 		private int ResetChangeCount()
 		{
-			int intResult = _intChangeCount + _operatorCellCollection.ResetChanges();
+			int intResult = _intChangeCount + _ruleCollection.ResetChanges();
 			_intChangeCount = 0;
 
 			return intResult;
@@ -482,7 +481,7 @@ namespace FileWrangler.Engine.RenameRules
 		private readonly ActionUndoBroker _actionUndoBroker;
 		private IActionContainer _currentUndoContainer;
 		private bool _undoEnabled;
-		private readonly FileWrangleruleCollection _operatorCellCollection;
+		private readonly FileWrangleruleCollection _ruleCollection;
 		#endregion undo
 	}
 }

@@ -12,37 +12,37 @@ namespace FileWrangler.Engine.RenameRules.Events
         /// event.
         /// </summary>
         private readonly RenamingRuleChangeAction _changeAction;
-        private readonly IRenamingRuleContainer _jobContainer;
-        private readonly IRenamingRuleElement _jobRule;
+        private readonly IRenamingRuleContainer _ruleContainer;
+        private readonly IRenamingRuleElement _ruleElement;
         private readonly string _propertyName;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RenamingRuleChangeEventArgs"/> class.
         /// </summary>
         /// <param name="changeAction">Action that resulted in the event</param>
-        /// <param name="jobContainer">Container associated with the event</param>
-        /// <param name="jobRule">Rule if associated with the event.</param>
-        public RenamingRuleChangeEventArgs(RenamingRuleChangeAction changeAction, IRenamingRuleContainer jobContainer, IRenamingRuleElement jobRule)
+        /// <param name="ruleContainer">Container associated with the event</param>
+        /// <param name="ruleElement">Rule if associated with the event.</param>
+        public RenamingRuleChangeEventArgs(RenamingRuleChangeAction changeAction, IRenamingRuleContainer ruleContainer, IRenamingRuleElement ruleElement)
         {
             // This constructor leaves _propertyName null, which suits actions other than
             // RuleChanged.
             _changeAction = changeAction;
-            _jobContainer = jobContainer;
-            _jobRule = jobRule;
+            _ruleContainer = ruleContainer;
+            _ruleElement = ruleElement;
         }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RenamingRuleChangeEventArgs"/> class.
         /// </summary>
         /// <param name="changeAction">Action that resulted in the event</param>
-        /// <param name="jobContainer">Container associated with the event</param>
-        /// <param name="jobRule">The rule if associated with the event.</param>
+        /// <param name="ruleContainer">Container associated with the event</param>
+        /// <param name="ruleElement">The rule if associated with the event.</param>
         /// <param name="propertyName">Name of the property if applicable or null if changeAction is not RuleChanged.</param>
-        public RenamingRuleChangeEventArgs(RenamingRuleChangeAction changeAction, IRenamingRuleContainer jobContainer, IRenamingRuleElement jobRule, string propertyName)
+        public RenamingRuleChangeEventArgs(RenamingRuleChangeAction changeAction, IRenamingRuleContainer ruleContainer, IRenamingRuleElement ruleElement, string propertyName)
         {
             _changeAction = changeAction;
-            _jobContainer = jobContainer;
-            _jobRule = jobRule;
+            _ruleContainer = ruleContainer;
+            _ruleElement = ruleElement;
             _propertyName = propertyName;
         }
 
@@ -60,7 +60,7 @@ namespace FileWrangler.Engine.RenameRules.Events
         public IRenamingRuleElement Item
         {
             // This is null when the event concerns the container and not a single rule.
-            get { return _jobRule; }
+            get { return _ruleElement; }
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace FileWrangler.Engine.RenameRules.Events
         /// </summary>
         public IRenamingRuleContainer Container
         {
-            get { return _jobContainer; }
+            get { return _ruleContainer; }
         }
 
         /// <summary>

@@ -8,17 +8,17 @@ namespace FileWrangler.Engine.RenameRules.Helper
     /// <summary>
     /// Wraps one rule set in a new executor.
     /// </summary>
-    public static RenamingExecutor CreateExecutor(this RenamingRules dataCleaner)
+    public static RenamingExecutor CreateExecutor(this RenamingRules ruleSet)
     {
-      return new RenamingExecutor(dataCleaner);
+      return new RenamingExecutor(ruleSet);
     }
 
     /// <summary>
     /// Lets several rule sets run through one executor.
     /// </summary>
-    public static RenamingExecutor CreateExecutor(this IEnumerable<RenamingRules> dataCleaners)
+    public static RenamingExecutor CreateExecutor(this IEnumerable<RenamingRules> ruleSets)
     {
-      return new RenamingExecutor(dataCleaners);
+      return new RenamingExecutor(ruleSets);
     }
   }
 }

@@ -7,15 +7,15 @@ namespace FileWrangler.Engine.RenameRules.Macro
   /// </summary>
   public static class RenamingRulesCleanup
   {
-    public static void CleanUp(this RenamingRules dataCleaner)
+    public static void CleanUp(this RenamingRules ruleSet)
     {
-      RemoveNotExecutable(dataCleaner);
+      RemoveNotExecutable(ruleSet);
     }
 
-    private static void RemoveNotExecutable(this RenamingRules dataCleaner)
+    private static void RemoveNotExecutable(this RenamingRules ruleSet)
     {
       // Drops every rule whose IsExecutable is false.
-      dataCleaner.Rules.Remove(rule => rule.IsExecutable == false);
+      ruleSet.Rules.Remove(rule => rule.IsExecutable == false);
     }
   }
 }

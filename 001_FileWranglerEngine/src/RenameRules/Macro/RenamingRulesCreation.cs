@@ -5,9 +5,9 @@ namespace FileWrangler.Engine.RenameRules.Macro
   /// </summary>
   public static class RenamingRulesCreation
   {
-    public static RenamingRules InitialiseNew(this RenamingRules dataCleaner)
+    public static RenamingRules InitialiseNew(this RenamingRules ruleSet)
     {
-      return dataCleaner;
+      return ruleSet;
     }
   }
 }

@@ -64,12 +64,12 @@ namespace FileWrangler.Engine.RenameRules.Processors
             return null;
         }
 
-        internal string ApplyRule(ProcessorContext fiFile, string strFileName)
+        internal string ApplyRule(ProcessorContext processorContext, string strFileName)
         {
             // Combined targets, and entries that are not files such as folders, are processed as
             // one string with no split at the dot.
-            if (_apApplies == FileNamePart.Combined || fiFile.File.Physical.IsFile() == false)
-                return ProcessValue(fiFile, strFileName);
+            if (_apApplies == FileNamePart.Combined || processorContext.File.Physical.IsFile() == false)
+                return ProcessValue(processorContext, strFileName);
 
             // Apply to each part
             _sbBuffer.Length = 0;
@@ -83,7 +83,7 @@ namespace FileWrangler.Engine.RenameRules.Processors
             {
                 case FileNamePart.FileName:
                 case FileNamePart.Each:
-                    _sbBuffer.Append(ProcessValue(fiFile, strName));
+                    _sbBuffer.Append(ProcessValue(processorContext, strName));
                     break;
                 case FileNamePart.Extension:
                     // Extension-only rules keep the name unchanged.
@@ -95,7 +95,7 @@ namespace FileWrangler.Engine.RenameRules.Processors
             {
                 case FileNamePart.Each:
                 case FileNamePart.Extension:
-                    strExt = ProcessValue(fiFile, strExt);
+                    strExt = ProcessValue(processorContext, strExt);
                     break;
             }
 

@@ -38,7 +38,7 @@ namespace FileWrangler.Engine.RenameRules.Rules
     {
         /// <summary>
         /// The owner is null until a collection adds the rule, and NotifyChanging, NotifyChanged
-        /// and Cleaner all read it without checking.
+        /// and RuleSet all read it without checking.
         /// </summary>
         private IRenamingRuleElement _ruleElement;
         private Guid _guidId;
@@ -199,7 +199,7 @@ namespace FileWrangler.Engine.RenameRules.Rules
         /// Get the rule providor
         /// </summary>
         [XmlIgnore]
-        public RenamingRules Cleaner
+        public RenamingRules RuleSet
         {
             // Returns null when the root element is not a RenamingRules.
             get { return _ruleElement.GetRootElement() as RenamingRules; }

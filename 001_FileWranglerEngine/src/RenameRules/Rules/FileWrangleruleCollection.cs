@@ -30,11 +30,11 @@ namespace FileWrangler.Engine.RenameRules.Rules
             _ruleRoot = rsOwner;
 
             // Now create a set of copied rules and add
-            foreach (FileWranglerule filRule in rulesCopy)
+            foreach (FileWranglerule rule in rulesCopy)
             {
                 // Rules are added as clones, so the new collection owns its own rules and each
                 // clone gets a new ID.
-                this.Add((FileWranglerule)filRule.Clone());
+                this.Add((FileWranglerule)rule.Clone());
             }
 
             // Reset

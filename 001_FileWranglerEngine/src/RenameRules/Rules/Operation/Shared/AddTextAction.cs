@@ -123,7 +123,7 @@ namespace FileWrangler.Engine.RenameRules.Rules.Operation.Shared
         /// End of the description; with offset 2 and AddEnd it gives ", 2 letters from End", with
         /// offset 0 and AddFront ", to Front".
         /// </summary>
-        public void CompileDescriptionSufix(StringBuilder sbTarget)
+        public void CompileDescriptionSuffix(StringBuilder sbTarget)
         {
             if (_actTextAction == Action.Replace)
                 return;
