@@ -67,8 +67,8 @@ namespace FileWrangler.Engine.Operation
 
     #region rule change events
 
-    private event RuleSetChangedEventHandler _evntRuleSetAttatched;
-    private event RuleSetChangedEventHandler _evntRuleSetDetatched;
+    private event RuleSetChangedEventHandler _evntRuleSetAttached;
+    private event RuleSetChangedEventHandler _evntRuleSetDetached;
     #endregion
 
     private event DetectRenameFileEventHandler _evntRenameFilterSelection;
@@ -141,8 +141,8 @@ namespace FileWrangler.Engine.Operation
             // Unsubscribe before replacing so the old set no longer triggers reapplication.
             _rcRules.RenamingRuleChanged -= RuleSet_RuleChange;
 
-            if (_evntRuleSetDetatched != null)
-              _evntRuleSetDetatched(this, new RuleSetChangedEventArgs(_rcRules));
+            if (_evntRuleSetDetached != null)
+              _evntRuleSetDetached(this, new RuleSetChangedEventArgs(_rcRules));
           }
 
           _rcRules = value;
@@ -151,8 +151,8 @@ namespace FileWrangler.Engine.Operation
           {
             _rcRules.RenamingRuleChanged += RuleSet_RuleChange;
 
-            if (_evntRuleSetAttatched != null)
-              _evntRuleSetAttatched(this, new RuleSetChangedEventArgs(_rcRules));
+            if (_evntRuleSetAttached != null)
+              _evntRuleSetAttached(this, new RuleSetChangedEventArgs(_rcRules));
 
             intNewCount = _rcRules.Rules.Count;
           }
@@ -342,16 +342,16 @@ namespace FileWrangler.Engine.Operation
 
     #region rule change events
 
-    public event RuleSetChangedEventHandler RuleSetAttatched
+    public event RuleSetChangedEventHandler RuleSetAttached
     {
-      add { _evntRuleSetAttatched += value; }
-      remove { _evntRuleSetAttatched -= value; }
+      add { _evntRuleSetAttached += value; }
+      remove { _evntRuleSetAttached -= value; }
     }
 
-    public event RuleSetChangedEventHandler RuleSetDetatched
+    public event RuleSetChangedEventHandler RuleSetDetached
     {
-      add { _evntRuleSetDetatched += value; }
-      remove { _evntRuleSetDetatched -= value; }
+      add { _evntRuleSetDetached += value; }
+      remove { _evntRuleSetDetached -= value; }
     }
 
     #endregion
@@ -519,11 +519,11 @@ namespace FileWrangler.Engine.Operation
         };
 
         _dispProcessor.Start<UpdateRuleNamesAction, UpdateRuleNamesParams, UpdateRuleNamesResult>(parms,
-          LocalRefreshComplete);
+          ApplyRulesComplete);
       }
     }
 
-    private void LocalRefreshComplete(ITracker<Actions.Async.UpdateRuleNamesResult> tracker)
+    private void ApplyRulesComplete(ITracker<Actions.Async.UpdateRuleNamesResult> tracker)
     { }
 
     public void ApplyRulesDirect()

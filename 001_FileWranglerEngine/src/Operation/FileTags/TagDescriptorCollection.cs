@@ -15,7 +15,7 @@ namespace FileWrangler.Engine.Operation.FileTags
     {
         #region Fields
 
-        private readonly Dictionary<TagID, TagDescriptor> _dictDesciptors = new Dictionary<TagID, TagDescriptor>();
+        private readonly Dictionary<TagID, TagDescriptor> _dictDescriptors = new Dictionary<TagID, TagDescriptor>();
 
         private int _intDeleteVersion;
         #endregion
@@ -24,12 +24,12 @@ namespace FileWrangler.Engine.Operation.FileTags
 
         public int Count
         {
-            get { return _dictDesciptors.Count; }
+            get { return _dictDescriptors.Count; }
         }
 
         public TagDescriptor this[TagID tidIndex]
         {
-            get { return _dictDesciptors[tidIndex]; }
+            get { return _dictDescriptors[tidIndex]; }
         }
 
         internal int DeleteVersion
@@ -44,9 +44,9 @@ namespace FileWrangler.Engine.Operation.FileTags
         /// </summary>
         public void Add(TagDescriptor tdAdd)
         {
-            if (!_dictDesciptors.ContainsKey(tdAdd.ID))
+            if (!_dictDescriptors.ContainsKey(tdAdd.ID))
             {
-                _dictDesciptors.Add(tdAdd.ID, tdAdd);
+                _dictDescriptors.Add(tdAdd.ID, tdAdd);
             }
         }
 
@@ -56,11 +56,11 @@ namespace FileWrangler.Engine.Operation.FileTags
 
             // An existing descriptor is returned as is; the given type and description are not
             // applied to it.
-            if (!_dictDesciptors.TryGetValue(tidAdd, out tdNewTag))
+            if (!_dictDescriptors.TryGetValue(tidAdd, out tdNewTag))
             {
                 tdNewTag = new TagDescriptor(tidAdd, tcDataType, strDescription);
 
-                _dictDesciptors.Add(tidAdd, tdNewTag);
+                _dictDescriptors.Add(tidAdd, tdNewTag);
             }
 
             return tdNewTag;
@@ -76,7 +76,7 @@ namespace FileWrangler.Engine.Operation.FileTags
 
         public void Remove(TagID tidAdd)
         {
-            _dictDesciptors.Remove(tidAdd);
+            _dictDescriptors.Remove(tidAdd);
 
             // Bumped even when the ID was absent, which makes value collections recheck needlessly
             // but harmlessly.
@@ -85,19 +85,19 @@ namespace FileWrangler.Engine.Operation.FileTags
 
         public void Remove<T>(FileDisposition tcCategory, T tId)
         {
-            _dictDesciptors.Remove(new TagID(tcCategory, (int)Convert.ChangeType(tId, typeof(int))));
+            _dictDescriptors.Remove(new TagID(tcCategory, (int)Convert.ChangeType(tId, typeof(int))));
 
             _intDeleteVersion++;
         }
 
         public bool Contains(TagID tidIndex)
         {
-            return _dictDesciptors.ContainsKey(tidIndex);
+            return _dictDescriptors.ContainsKey(tidIndex);
         }
 
         public IEnumerable<TagID> TagIDs()
         {
-            foreach (KeyValuePair<TagID, TagDescriptor> item in _dictDesciptors)
+            foreach (KeyValuePair<TagID, TagDescriptor> item in _dictDescriptors)
             {
                 yield return item.Key;
             }
@@ -105,7 +105,7 @@ namespace FileWrangler.Engine.Operation.FileTags
 
         public IEnumerable<TagDescriptor> Descriptors()
         {
-            foreach (KeyValuePair<TagID, TagDescriptor> item in _dictDesciptors)
+            foreach (KeyValuePair<TagID, TagDescriptor> item in _dictDescriptors)
             {
                 yield return item.Value;
             }
@@ -116,22 +116,22 @@ namespace FileWrangler.Engine.Operation.FileTags
         /// </summary>
         public bool Equals(TagDescriptorCollection tdcSource)
         {
-            if (_dictDesciptors.Count != tdcSource._dictDesciptors.Count)
+            if (_dictDescriptors.Count != tdcSource._dictDescriptors.Count)
             {
                 return false;
             }
 
-            foreach (KeyValuePair<TagID, TagDescriptor> item in tdcSource._dictDesciptors)
+            foreach (KeyValuePair<TagID, TagDescriptor> item in tdcSource._dictDescriptors)
             {
-                if (!_dictDesciptors.ContainsKey(item.Key))
+                if (!_dictDescriptors.ContainsKey(item.Key))
                 {
                     return false;
                 }
             }
 
-            foreach (KeyValuePair<TagID, TagDescriptor> item in _dictDesciptors)
+            foreach (KeyValuePair<TagID, TagDescriptor> item in _dictDescriptors)
             {
-                if (!tdcSource._dictDesciptors.ContainsKey(item.Key))
+                if (!tdcSource._dictDescriptors.ContainsKey(item.Key))
                 {
                     return false;
                 }
@@ -152,7 +152,7 @@ namespace FileWrangler.Engine.Operation.FileTags
         {
             int intResult = 0;
 
-            foreach (KeyValuePair<TagID, TagDescriptor> item in _dictDesciptors)
+            foreach (KeyValuePair<TagID, TagDescriptor> item in _dictDescriptors)
             {
                 intResult = intResult ^ item.Key.GetHashCode();
             }
@@ -202,7 +202,7 @@ namespace FileWrangler.Engine.Operation.FileTags
         {
             List<TagDescriptor> lstResult = new List<TagDescriptor>();
 
-            foreach (TagDescriptor item in _dictDesciptors.Values)
+            foreach (TagDescriptor item in _dictDescriptors.Values)
             {
                 if (item.ID.Category == tcSelect)
                 {
@@ -226,7 +226,7 @@ namespace FileWrangler.Engine.Operation.FileTags
 
             TagDescriptorCollection tdcCategory;
 
-            foreach (TagDescriptor item in _dictDesciptors.Values)
+            foreach (TagDescriptor item in _dictDescriptors.Values)
             {
                 if (!dictResult.TryGetValue(item.ID.Category, out tdcCategory))
                 {
@@ -249,11 +249,11 @@ namespace FileWrangler.Engine.Operation.FileTags
         {
             intAdded = 0;
 
-            foreach (KeyValuePair<TagID, TagDescriptor> item in tdcSource._dictDesciptors)
+            foreach (KeyValuePair<TagID, TagDescriptor> item in tdcSource._dictDescriptors)
             {
-                if (!_dictDesciptors.ContainsKey(item.Key))
+                if (!_dictDescriptors.ContainsKey(item.Key))
                 {
-                    _dictDesciptors.Add(item.Key, item.Value);
+                    _dictDescriptors.Add(item.Key, item.Value);
                     intAdded++;
                 }
             }
@@ -263,9 +263,9 @@ namespace FileWrangler.Engine.Operation.FileTags
             Stack<TagID> stkRemove = new Stack<TagID>();
             intRemoved = 0;
 
-            foreach (KeyValuePair<TagID, TagDescriptor> item in _dictDesciptors)
+            foreach (KeyValuePair<TagID, TagDescriptor> item in _dictDescriptors)
             {
-                if (!tdcSource._dictDesciptors.ContainsKey(item.Key))
+                if (!tdcSource._dictDescriptors.ContainsKey(item.Key))
                 {
                     stkRemove.Push(item.Key);
                     intRemoved++;
@@ -276,7 +276,7 @@ namespace FileWrangler.Engine.Operation.FileTags
             {
                 while (stkRemove.Count > 0)
                 {
-                    _dictDesciptors.Remove(stkRemove.Pop());
+                    _dictDescriptors.Remove(stkRemove.Pop());
                 }
 
                 // Bumped once per sync that removed anything, not once per removed ID.

@@ -28,7 +28,7 @@ namespace FileWrangler.Engine.Operation.Model
 
         private TagValueCollection _tdcTagValues;
 
-        private RenameFile _rnAscociated;
+        private RenameFile _rfAssociated;
         private readonly object _mObjLock = new object();
 
         internal PhysicalFile(string strRootPath, int intDepth, FileSystemInfo fsiSource)
@@ -126,7 +126,7 @@ namespace FileWrangler.Engine.Operation.Model
 
         internal PhysicalFileCollection Owner { get { return _mPfcOwner; } set { _mPfcOwner = value; } }
 
-        internal RenameFile RenameFile { get { return _rnAscociated; } set { _rnAscociated = value; } }
+        internal RenameFile RenameFile { get { return _rfAssociated; } set { _rfAssociated = value; } }
 
 
         private void _RefreshS()

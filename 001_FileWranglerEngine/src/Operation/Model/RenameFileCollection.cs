@@ -100,9 +100,8 @@ namespace FileWrangler.Engine.Operation.Model
 
         internal RenameFile _Add(PhysicalFile pfNew)
         {
-            RenameFile rfResult = null;
             // New entries go at the end, so their index is the current count.
-            rfResult = new RenameFile(this, _lstFiles.Count, pfNew);
+            RenameFile rfResult = new RenameFile(this, _lstFiles.Count, pfNew);
 
             _lstFiles.Add(rfResult);
             _dictFiles.Add(pfNew.ID, rfResult);
@@ -115,9 +114,9 @@ namespace FileWrangler.Engine.Operation.Model
             return FindID(pfUpdate.ID);
         }
 
-        internal RenameFile _Remove(PhysicalFile pfUpdate)
+        internal RenameFile _Remove(PhysicalFile pfRemove)
         {
-            RenameFile rfResult = FindID(pfUpdate.ID);
+            RenameFile rfResult = FindID(pfRemove.ID);
             if (rfResult != null)
             {
                 // Removing an entry shifts every later position, so renumbering starts from the
@@ -125,7 +124,7 @@ namespace FileWrangler.Engine.Operation.Model
                 _Indexes_MarkUpdate(rfResult._Index);
 
                 _lstFiles.Remove(rfResult);
-                _dictFiles.Remove(pfUpdate.ID);
+                _dictFiles.Remove(pfRemove.ID);
             }
 
             return rfResult;

@@ -34,14 +34,14 @@ namespace FileWrangler.Engine.RenameRules.Constant
         /// <summary>
         /// Extension for batch-files including the "."-character.
         /// </summary>
-        public const string BACTHFILE_EXTENSION = ".bat";
+        public const string BATCHFILE_EXTENSION = ".bat";
         /// <summary>
         /// Used as file filter for batch-files in dialogs.
         /// </summary>
-        public const string BACTHFILE_FILTER = "*.bat";
+        public const string BATCHFILE_FILTER = "*.bat";
         /// <summary>
         /// Used as an file dialog filter for batch-files.
         /// </summary>
-        public const string BACTHFILE_FILE_FILTER = "Batch File (*.bat)|*.bat";
+        public const string BATCHFILE_FILE_FILTER = "Batch File (*.bat)|*.bat";
     }
 }

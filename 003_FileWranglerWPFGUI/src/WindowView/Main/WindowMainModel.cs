@@ -1770,8 +1770,8 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 			_sessionCurrent.RulesApplyNamesBegin += CurrentFiles_BeforeRulesApplied;
 			_sessionCurrent.RulesApplyNamesEnd += CurrentFiles_AfterRulesApplied;
 			_sessionCurrent.RenameFilesChanged += CurrentFiles_MarkChanged;
-			_sessionCurrent.RuleSetAttatched += CurrentFiles_RuleSetAttatched;
-			_sessionCurrent.RuleSetDetatched += CurrentFiles_RuleSetDetatched;
+			_sessionCurrent.RuleSetAttached += CurrentFiles_RuleSetAttached;
+			_sessionCurrent.RuleSetDetached += CurrentFiles_RuleSetDetached;
 
 			Settings_Load();
 
@@ -2634,8 +2634,8 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 			_sessionCurrent.RulesApplyNamesBegin -= CurrentFiles_BeforeRulesApplied;
 			_sessionCurrent.RulesApplyNamesEnd -= CurrentFiles_AfterRulesApplied;
 			_sessionCurrent.RenameFilesChanged -= CurrentFiles_MarkChanged;
-			_sessionCurrent.RuleSetAttatched -= CurrentFiles_RuleSetAttatched;
-			_sessionCurrent.RuleSetDetatched -= CurrentFiles_RuleSetDetatched;
+			_sessionCurrent.RuleSetAttached -= CurrentFiles_RuleSetAttached;
+			_sessionCurrent.RuleSetDetached -= CurrentFiles_RuleSetDetached;
 
 			if(!EnvironmentHelper.InDesignMode())
 			{
@@ -2717,11 +2717,11 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 			}
 		}
 
-		private void CurrentFiles_RuleSetAttatched(object sender, RuleSetChangedEventArgs e)
+		private void CurrentFiles_RuleSetAttached(object sender, RuleSetChangedEventArgs e)
 		{
 		}
 
-		private void CurrentFiles_RuleSetDetatched(object sender, RuleSetChangedEventArgs e)
+		private void CurrentFiles_RuleSetDetached(object sender, RuleSetChangedEventArgs e)
 		{
 		}
 

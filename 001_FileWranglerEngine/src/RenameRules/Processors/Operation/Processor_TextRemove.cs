@@ -35,65 +35,65 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
         // and length 20 gives the whole name.
         case TextAnchorRemove.KeepTruncate:
         {
-          int ParamLength = Math.Min(strSource.Length, _nLength);
+          int nLength = Math.Min(strSource.Length, _nLength);
 
-          sResultVal = strSource.Substring(0, ParamLength);
+          sResultVal = strSource.Substring(0, nLength);
           break;
         }
         case TextAnchorRemove.KeepSectionFront:
         {
           // Start and length are both clamped, so an offset past the end gives an empty result
           // rather than throwing.
-          int Param_nStart = Math.Min(_nOffset, strSource.Length);
+          int nStart = Math.Min(_nOffset, strSource.Length);
 
-          Param_nStart = Math.Max(Param_nStart, 0);
+          nStart = Math.Max(nStart, 0);
 
-          int Param_nLength = Math.Min(_nLength, strSource.Length - Param_nStart);
+          int nLength = Math.Min(_nLength, strSource.Length - nStart);
 
-          Param_nLength = Math.Max(Param_nLength, 0);
+          nLength = Math.Max(nLength, 0);
 
-          sResultVal = strSource.Substring(Param_nStart, Param_nLength);
+          sResultVal = strSource.Substring(nStart, nLength);
           break;
         }
         case TextAnchorRemove.KeepSectionEnd:
         {
           // The kept slice ends Offset characters before the end. Example: "holiday", offset 1,
           // length 3 gives start 3, which is "ida".
-          int Param_nStart = Math.Min(strSource.Length - _nOffset - _nLength, strSource.Length);
+          int nStart = Math.Min(strSource.Length - _nOffset - _nLength, strSource.Length);
 
-          Param_nStart = Math.Max(Param_nStart, 0);
+          nStart = Math.Max(nStart, 0);
 
-          int Param_nLength = Math.Min(_nLength, strSource.Length - Param_nStart);
+          int nLength = Math.Min(_nLength, strSource.Length - nStart);
 
-          Param_nLength = Math.Max(Param_nLength, 0);
+          nLength = Math.Max(nLength, 0);
 
-          sResultVal = strSource.Substring(Param_nStart, Param_nLength);
+          sResultVal = strSource.Substring(nStart, nLength);
           break;
         }
         case TextAnchorRemove.RemoveFromFront:
         {
-          int ParamStart = Math.Min(_nOffset, strSource.Length);
-          int ParamLength;
+          int nStart = Math.Min(_nOffset, strSource.Length);
+          int nLength;
 
-          ParamStart = Math.Max(ParamStart, 0);
-          ParamLength = Math.Min(_nLength, strSource.Length - ParamStart);
-          ParamLength = Math.Max(ParamLength, 0);
+          nStart = Math.Max(nStart, 0);
+          nLength = Math.Min(_nLength, strSource.Length - nStart);
+          nLength = Math.Max(nLength, 0);
 
-          sResultVal = strSource.Remove(ParamStart, ParamLength);
+          sResultVal = strSource.Remove(nStart, nLength);
           break;
         }
         // The removed span is measured back from the end. Example: "holiday", offset 1, length 2
         // removes "da" and leaves "holiy".
         case TextAnchorRemove.RemoveFromEnd:
         {
-          int ParamStart = Math.Min(_nOffset, strSource.Length);
-          int ParamLength;
+          int nStart = Math.Min(_nOffset, strSource.Length);
+          int nLength;
 
-          ParamStart = Math.Max(ParamStart, 0);
-          ParamLength = Math.Min(_nLength, strSource.Length - ParamStart);
-          ParamLength = Math.Max(ParamLength, 0);
+          nStart = Math.Max(nStart, 0);
+          nLength = Math.Min(_nLength, strSource.Length - nStart);
+          nLength = Math.Max(nLength, 0);
 
-          sResultVal = strSource.Remove(strSource.Length - ParamStart - ParamLength, ParamLength);
+          sResultVal = strSource.Remove(strSource.Length - nStart - nLength, nLength);
           break;
         }
       }

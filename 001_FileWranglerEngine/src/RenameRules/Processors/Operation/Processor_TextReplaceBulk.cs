@@ -16,7 +16,7 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
   /// </summary>
   public class Processor_TextReplaceBulk : ProcessorBase
   {
-    private readonly LookupEntryProc[] _newColumnList;
+    private readonly LookupEntryProc[] _lookupEntries;
     private readonly SearchOptions _soOptions;
     private readonly bool _bMatchCase;
     private readonly bool _bWholeWord;
@@ -29,7 +29,7 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
       _bIgnoreAccents = rbBuild.IgnoreAccents;
       _soOptions = rbBuild.SearchType;
 
-      _newColumnList = rbBuild.LookupItems
+      _lookupEntries = rbBuild.LookupItems
                               .Select(lookup => new LookupEntryProc
                                                 {
                                                   SearchFor = lookup.Key,
@@ -39,8 +39,8 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
 
       // Each entry builds its expression from this processor's options, so the options must be set
       // before this loop runs.
-      foreach (LookupEntryProc looker in _newColumnList)
-        looker.Initialise(this);
+      foreach (LookupEntryProc lookupEntry in _lookupEntries)
+        lookupEntry.Initialise(this);
     }
 
 
@@ -58,9 +58,9 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
     /// </summary>
     public override bool IsMatch(IProcessorContext processorContext, string strSource)
     {
-      foreach (LookupEntryProc looker in _newColumnList)
+      foreach (LookupEntryProc lookupEntry in _lookupEntries)
       {
-        if (looker.IsMatch(this, strSource))
+        if (lookupEntry.IsMatch(this, strSource))
           return true;
       }
 
@@ -80,8 +80,8 @@ namespace FileWrangler.Engine.RenameRules.Processors.Operation
       if (string.IsNullOrEmpty(strSource))
         return strSource;
 
-      foreach (LookupEntryProc looker in _newColumnList)
-        strSource = looker.ProcessString(this, strSource);
+      foreach (LookupEntryProc lookupEntry in _lookupEntries)
+        strSource = lookupEntry.ProcessString(this, strSource);
 
       return strSource;
     }
