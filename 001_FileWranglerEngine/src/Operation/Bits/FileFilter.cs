@@ -82,7 +82,7 @@ namespace FileWrangler.Engine.Operation.Bits
     {
       // Taken before ClearFilter, so a change can still be reported when the new expression adds
       // nothing.
-      bool bUpdated = IsEmpty();
+      bool bUpdated = HaveFilter();
       
       // Clearing first makes SetFilter a replacement rather than an addition.
       ClearFilter();
@@ -106,7 +106,7 @@ namespace FileWrangler.Engine.Operation.Bits
         OnFilterChanged();
     }
 
-    public bool IsEmpty()
+    public bool HaveFilter()
     {
       return _lstFilters != null && _lstFilters.Count > 0;
     }
@@ -124,7 +124,7 @@ namespace FileWrangler.Engine.Operation.Bits
 
     public bool FileMatches(string strFileName)
     {
-      if (!IsEmpty())
+      if (!HaveFilter())
         return true;
 
       for (int x = 0; x < _lstFilters.Count; x++)
