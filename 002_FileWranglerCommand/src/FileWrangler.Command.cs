@@ -37,7 +37,7 @@ namespace FileWrangler.Command
         {
             // Progress and results are Trace lines; the console shows them.
             Trace.Listeners.Add(new ConsoleTraceListener());
-            CommandLineParsed cla = new CommandLineParsed(args);
+            CommandLineParsed commandLine = new CommandLineParsed(args);
             IAppEnvironmentService envService;
             string dir = string.Empty;
             string rules = string.Empty;
@@ -46,7 +46,7 @@ namespace FileWrangler.Command
             FileSystemFilter filterType = FileSystemFilter.Files;
             bool rollback = false;
             // The session is created before the try block so it is in scope for every step below.
-            Session file = new Session(true);
+            Session session = new Session(true);
             Engine.Operation.Model.RenameJobCollection renameJobs = null;
 
             try
@@ -80,7 +80,7 @@ namespace FileWrangler.Command
 
                 // At least two positional entries (directory and rules) are required; with fewer,
                 // or with /?, usage is printed and nothing is renamed.
-                if ((cla.Entries.Count < 2) || cla.HasOption("?"))
+                if ((commandLine.Entries.Count < 2) || commandLine.HasOption("?"))
                 {
                     PrintCommandArgs(envService);
                     return;
@@ -96,48 +96,48 @@ namespace FileWrangler.Command
                     return;
                 }
 
-                dir = cla.Entries[0];
-                rules = cla.Entries[1];
-                filter = cla.GetOptionValue("filter");
+                dir = commandLine.Entries[0];
+                rules = commandLine.Entries[1];
+                filter = commandLine.GetOptionValue("filter");
 
-                if (cla.HasOption("directories"))
+                if (commandLine.HasOption("directories"))
                 {
                     filterType = FileSystemFilter.Directories;
                 }
 
-                if (cla.HasOption("depth"))
+                if (commandLine.HasOption("depth"))
                 {
                     // When /DEPTH is present but cannot be read, the depth falls back to 1. When
                     // /DEPTH is absent, depth stays at -1.
-                    depth = cla.GetOptionValue<int>("depth", 1);
+                    depth = commandLine.GetOptionValue<int>("depth", 1);
                 }
 
-                rollback = cla.HasOption("rollback");
+                rollback = commandLine.HasOption("rollback");
                 // A rules path that exists as given is used unchanged; otherwise it is resolved
                 // against the executable's directory.
                 rules = ResolvePath(envService.ExeDirectory, rules);
 
                 Trace.WriteLine("Using rule set '" + rules + "'");
 
-                file.RuleSet = RenamingRules.FromFile(rules);
-                file.PhysicalFiles.EntityFilter = filterType;
-                file.PhysicalFiles.SubDirectoryDepth = depth;
-                file.FileFilter.Filter = filter;
+                session.RuleSet = RenamingRules.FromFile(rules);
+                session.PhysicalFiles.EntityFilter = filterType;
+                session.PhysicalFiles.SubDirectoryDepth = depth;
+                session.FileFilter.Filter = filter;
                 // Filters and depth are set before the root directory, and the refresh runs after
                 // all of them, so the scan uses the final settings.
-                file.PhysicalFiles.RootDirectory = dir;
-                file.ResolveConflicts = cla.HasOption("resolve");
+                session.PhysicalFiles.RootDirectory = dir;
+                session.ResolveConflicts = commandLine.HasOption("resolve");
                 // The physical refresh must run before the rules are applied, and both must finish
                 // before the job list is taken, since the job list is built from their results.
-                file.PhysicalRefreshDirect();
-                file.ApplyRulesDirect();
+                session.PhysicalRefreshDirect();
+                session.ApplyRulesDirect();
 
-                renameJobs = file.GetRenameJobList();
+                renameJobs = session.GetRenameJobList();
                 renameJobs.RenameBegin += new EventHandler(FileSet_BeforeRename);
                 renameJobs.RenamedFile += new RenameFileEventHandler(FileSet_RenamedFileEvent);
                 renameJobs.RenameEnd += new EventHandler(FileSet_AfterRename);
 
-                Trace.WriteLine("Found " + file.PhysicalFiles.Count + " files, filtered " + file.RenameFiles.Count);
+                Trace.WriteLine("Found " + session.PhysicalFiles.Count + " files, filtered " + session.RenameFiles.Count);
 
                 Trace.WriteLine("Renaming " + renameJobs.Count + " files:");
                 Trace.WriteLine(string.Empty);
