@@ -22,9 +22,9 @@ namespace FileWrangler.WPFGUI.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Single document is just read name
-            var siglelDocument = value as Engine.RenameRules.Rules.FileWranglerule;
-            if (siglelDocument != null)
-                return siglelDocument.Name;
+            var rule = value as Engine.RenameRules.Rules.FileWranglerule;
+            if (rule != null)
+                return rule.Name;
 
             // Check list for text
             var documents = value as Engine.RenameRules.Rules.FileWranglerule[];

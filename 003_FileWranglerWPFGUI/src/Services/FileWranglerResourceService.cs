@@ -31,13 +31,13 @@ namespace FileWrangler.WPFGUI.Services
 
         public void RefreshSettings()
         {
-            IAppFacilitiesService appFacilitir =
+            IAppFacilitiesService appFacilities =
                 ApplicationInstance.Current.Services.Locate<IAppFacilitiesService>();
         }
 
         public void RefreshDefaultValues()
         {
-            IAppFacilitiesService appFacilitir =
+            IAppFacilitiesService appFacilities =
                 ApplicationInstance.Current.Services.Locate<IAppFacilitiesService>();
         }
 

@@ -431,8 +431,8 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 					// Each rule is removed through the container it belongs to, not the top-level
 					// list, so the lookup is done per rule.
 					IRenamingRuleContainer container = rule.GetContainer();
-					int idex = container.IndexOf(rule);
-					container.RemoveAt(idex);
+					int index = container.IndexOf(rule);
+					container.RemoveAt(index);
 				}
 			}
 			finally

@@ -1,3 +1,4 @@
+using FileWrangler.Engine.Constant;
 using FileWrangler.Engine.Operation;
 using FileWrangler.Engine.Operation.Constants;
 using FileWrangler.WPFGUI.Services;
@@ -424,7 +425,7 @@ namespace FileWrangler.WPFGUI.WindowView.Main.Model
 							cptext.CellText = flv.NewName;
 							// Names longer than 260 characters, the classic Windows MAX_PATH
 							// limit, are coloured so they stand out.
-							if (flv.CurrentFile.NewNameLength > 260)
+							if (flv.CurrentFile.NewNameLength > GlobalConstants.MAX_PATH)
 							{
 								cptext.TextColor = _gridSchemeExtras.TextColorLong;
 							}

@@ -173,20 +173,20 @@ namespace FileWrangler.WPFGUI.WindowView.Progress.Model
                 cell = _cellPresenterText;
             }
             cell.Relocate(column, row, cellStatus, false);
-            int rR = cell.Row;
-            int rC = cell.Column;
+            int rowIndex = cell.Row;
+            int columnIndex = cell.Column;
             // Out-of-range rows get the relocated presenter back with whatever content the
             // previous call left in it.
-            if (_dataSource != null && _dataSource.IsIndexInRange(rR))
+            if (_dataSource != null && _dataSource.IsIndexInRange(rowIndex))
             {
-                RenameListView flvThis = _dataSource[rR];
-                cell.ColumnID = (uint)rC;
+                RenameListView flvThis = _dataSource[rowIndex];
+                cell.ColumnID = (uint)columnIndex;
                 cell.RowID = flvThis.CurrentFile.ID;
 
-                if (IsImageColumn((ColumnID)rC))
+                if (IsImageColumn((ColumnID)columnIndex))
                 {
                     CellPresenterCellImage cPresenter = (CellPresenterCellImage)cell;
-                    switch ((ColumnID)rC)
+                    switch ((ColumnID)columnIndex)
                     {
                         case ColumnID.State:
                             cPresenter.IconImage = flvThis.NewNameStateImageName;
@@ -203,7 +203,7 @@ namespace FileWrangler.WPFGUI.WindowView.Progress.Model
                 else
                 {
                     CellPresenterCellText cPresenter = (CellPresenterCellText)cell;
-                    switch ((ColumnID)rC)
+                    switch ((ColumnID)columnIndex)
                     {
                         case ColumnID.CurrentName:
                             cPresenter.CellText = flvThis.CurrentName;

@@ -5,7 +5,7 @@ namespace FileWrangler.WPFGUI.WindowView.Main.Notification.Model
 	using WelmeLio.Core.MVVM.ViewModel;
 
 	/// <summary>
-	/// History of past messages, trimmed to a fixed size by PargeExtra.
+	/// History of past messages, trimmed to a fixed size by PurgeExtra.
 	/// </summary>
 	public class NotificationHistory : BoundCollection<NotificationMessage>
 	{
@@ -30,7 +30,7 @@ namespace FileWrangler.WPFGUI.WindowView.Main.Notification.Model
 		/// <summary>
 		/// Removes from the end, so the items at the front are kept; with 23 items, the last 3 go.
 		/// </summary>
-		public void PargeExtra()
+		public void PurgeExtra()
 		{
 			while (base.Count > _maxCapacity)
 				base.RemoveAt(base.Count - 1);

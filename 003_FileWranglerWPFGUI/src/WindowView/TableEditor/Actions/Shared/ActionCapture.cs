@@ -32,7 +32,7 @@ namespace FileWrangler.WPFGUI.WindowView.TableEditor.Actions.Shared
         /// <summary>
         /// Created on first access. If nothing ever asked for it, Undo and Redo skip it.
         /// </summary>
-        public SimpleUndoList ProperyUndoList
+        public SimpleUndoList PropertyUndoList
         {
             get
             {

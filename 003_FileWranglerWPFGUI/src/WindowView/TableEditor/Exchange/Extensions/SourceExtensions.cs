@@ -12,7 +12,7 @@ namespace FileWrangler.WPFGUI.WindowView.TableEditor.Exchange.Extensions
         /// the mapping is null or out of range. The same array is reused for every row, so copy it
         /// before keeping it. A null filter yields every row.
         /// </summary>
-        public static IEnumerable<string[]> ReadMappedRows(this ISource source, int?[] mappings, Func<string[], bool> filerRow)
+        public static IEnumerable<string[]> ReadMappedRows(this ISource source, int?[] mappings, Func<string[], bool> filterRow)
         {
             string[] valuesRet = new string[mappings.Length];
 
@@ -34,7 +34,7 @@ namespace FileWrangler.WPFGUI.WindowView.TableEditor.Exchange.Extensions
                     }
                 }
 
-                if (filerRow == null || filerRow(valuesRet))
+                if (filterRow == null || filterRow(valuesRet))
                 {
                     yield return valuesRet;
                 }
