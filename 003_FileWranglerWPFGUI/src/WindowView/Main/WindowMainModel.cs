@@ -2703,8 +2703,8 @@ namespace FileWrangler.WPFGUI.WindowView.Main
 			}
 
 			// If notifications are set to expire then remove
-			_notificationCollection.PurgeOldMessages(2000, 3500);
-			_notificationCollection.PurgeOldTasks(1000);
+			_notificationCollection.PurgeOldMessages(VisualTiming.TIME_KEEP_MESSAGES, VisualTiming.TIME_KEEP_WARNINGS);
+			_notificationCollection.PurgeOldTasks(VisualTiming.TIME_KEEP_TASKS);
 			if(_notificationCollection.ShowNotifications == false)
 			{
 				RaisePropertyChanged(nameof(HaveNotifications));
