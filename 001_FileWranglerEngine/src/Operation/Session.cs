@@ -648,18 +648,18 @@ namespace FileWrangler.Engine.Operation
 
     internal void _BGTPhysical_UpdateFile(PhysicalFile pfUpdate)
     {
-      RenameFile reUpdate = _renameFiles._Update(pfUpdate);
+      RenameFile rfUpdate = _renameFiles._Update(pfUpdate);
 
-      if (reUpdate != null)
-        OnRefreshFile(reUpdate, FileUpdateType.PhysicalRefresh);
+      if (rfUpdate != null)
+        OnRefreshFile(rfUpdate, FileUpdateType.PhysicalRefresh);
     }
 
     internal void _BGTPhysical_DeleteFile(PhysicalFile pfRemove)
     {
-      RenameFile reDelete = _renameFiles._Remove(pfRemove);
+      RenameFile rfDelete = _renameFiles._Remove(pfRemove);
 
-      if (reDelete != null)
-        OnRefreshFile(reDelete, FileUpdateType.PhysicalDelete);
+      if (rfDelete != null)
+        OnRefreshFile(rfDelete, FileUpdateType.PhysicalDelete);
     }
 
     internal void _BGTPhysical_RefreshEnd(bool bComplete)
@@ -722,9 +722,9 @@ namespace FileWrangler.Engine.Operation
       OnApplyRulesBegin();
     }
 
-    internal void _BGTRules_NameUpdate(RenameFile reNew, RenameFile.Status rfsOldState)
+    internal void _BGTRules_NameUpdate(RenameFile rfNew, RenameFile.Status rfsOldState)
     {
-      OnApplyRulesFile(reNew, rfsOldState);
+      OnApplyRulesFile(rfNew, rfsOldState);
     }
 
     /// <summary>
